@@ -49,7 +49,7 @@ public class BabyArea : MonoBehaviour
 
                 if (other.tag == "Player" && Interacting && BabyPickUpCooldown == false)
                 {
-                    if (other.GetComponent<Character>().type == Character.Type.Player1)
+                    if (other.GetComponent<Character>().type == Character.Type.Adult)
                     {
                         MoveToPos(baby, transform);
                     }
@@ -66,7 +66,7 @@ public class BabyArea : MonoBehaviour
 
             if (other.tag == "Player" && Interacting && BabyPickUpCooldown == false)
             {
-                if (other.GetComponent<Character>().type == Character.Type.Player1)
+                if (other.GetComponent<Character>().type == Character.Type.Adult)
                 {
                     MoveToPos(baby, transform);
                 }

@@ -1298,7 +1298,7 @@ public class GameManager : MonoBehaviour {
 
     public void TaskIndicator()
     {
-        if (targetChar.type == CharacterTypes.Emily)
+        if (targetChar.type == Character.Type.Adult)
         {
             if (targetChar.WorkInteractable != null)
             {

@@ -92,7 +92,7 @@ public class Propeller : MonoBehaviour
             {
                 if (Vehicle)
                 {
-                    if (light.Type == BurstLights.LightTypes.Vehicle)
+                    if (light.Type == BurstLights.LightTypes.Car)
                     {
                         burstLights = light;
                     }
