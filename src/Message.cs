@@ -4,6 +4,7 @@ using UnityEngine.UI;
 
 public class Message : MonoBehaviour
 {
+    public const int encontre = 12, soloUna = 13, noPlata = 14, SinVida = 15;//TextDatabase.CharacterMessages lines: house bought, only one house, no money, not enough health
     public Text textUI;
     public Animator anim;
     public float duration;

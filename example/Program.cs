@@ -1,0 +1,119 @@
+// The host's part: Unity would load the scene and run the player loop. Here Scene.Build makes the scene
+// in code and the frames run on typed commands, one a line (see README).
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class Host
+{
+    public bool Running = true;
+
+    public Host(bool random)
+    {
+        Engine.Reset();
+        PlayerPrefs.SetInt("Random", random ? 1 : 0);
+        Engine.LoadScene(() => Scene.Build(random));
+        Engine.Step();
+    }
+
+    // Runs one typed command and the frames after it; the output goes to `output`.
+    public void Execute(string line, TextWriter output)
+    {
+        string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0) return;
+        switch (w[0])
+        {
+            case "press": Input.Hold(w[1]); Engine.Step(); Input.Release(w[1]); Engine.Step(); break;
+            case "hold": Input.Hold(w[1]); Engine.Step(); break;
+            case "release": Input.Release(w[1]); Engine.Step(); break;
+            case "axis": Input.SetAxis(w[1], Number(w[2])); Engine.Step(); break;
+            case "mouse":
+                if (w.Length > 4) Input.mousePosition = new Vector3(Number(w[3]), Number(w[4]), 0);
+                Input.SetMouseButton(int.Parse(w[1]), w[2] == "down");
+                Engine.Step();
+                break;
+            case "click": Find(w[1]).GetComponent<Button>().onClick.Invoke(); Engine.Step(); break;
+            case "hover":
+                foreach (var h in Find(w[1]).GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(new PointerEventData(EventSystem.current));
+                Engine.Step();
+                break;
+            case "unhover":
+                foreach (var h in Find(w[1]).GetComponents<IPointerExitHandler>()) h.OnPointerExit(new PointerEventData(EventSystem.current));
+                Engine.Step();
+                break;
+            case "wait": Engine.Run(Number(w[1])); break;
+            case "screen": output.Write(Screen()); break;
+            case "quit": Running = false; break;
+            default: output.WriteLine("unknown command: " + w[0]); break;
+        }
+        if (SceneManager.RequestedScene >= 0)
+        {
+            output.WriteLine("Loading scene " + SceneManager.RequestedScene + " (the main menu, not part of this game's code)");
+            Running = false;
+        }
+    }
+
+    public void Quit()
+    {
+        foreach (var go in Engine.Objects.ToList())
+            go.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+    }
+
+    static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    // The active object of that name (a button, a panel).
+    public static GameObject Find(string name) => Engine.Objects.Last(o => o.name == name && o.activeInHierarchy);
+
+    // What a player would see: every shown panel, every active Text, coloured images, bars, bodies and camera.
+    public static string Screen()
+    {
+        var sb = new StringBuilder("--- screen ---\n");
+        var canvas = GameObject.FindGameObjectWithTag("Canvas");
+        var shown = Engine.Objects.Where(o => o.activeInHierarchy && Under(o, canvas)).ToList();
+        sb.AppendLine("  shown: " + string.Join(", ", shown.Where(o => o.transform.childCount > 0 && o.GetComponent<Text>() == null).Select(o => o.name)));
+        foreach (var go in shown)
+        {
+            var text = go.GetComponent<Text>();
+            var image = go.GetComponent<Image>();
+            var bar = go.GetComponent<Bar>();
+            if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
+                sb.AppendLine("  " + go.name + ": " + text.text.Replace("\n", " | "));
+            if (image != null && image.color != Color.white)
+                sb.AppendLine("  " + go.name + " colour " + Colour(image.color));
+            if (bar != null)
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0} {1:0.00}", go.name, bar.Fill.transform.localScale.x));
+        }
+        foreach (var rig in Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null))
+            sb.AppendLine("  body " + rig.name + " at " + Position(rig.transform.position) + (rig.isKinematic ? " (held)" : ""));
+        if (Camera.main != null) sb.AppendLine("  camera at " + Position(Camera.main.transform.position));
+        return sb.ToString();
+    }
+
+    static bool Under(GameObject go, GameObject root)
+    {
+        for (var t = go.transform.parent; t != null; t = t.parent)
+            if (t.gameObject == root) return true;
+        return false;
+    }
+
+    static string Position(Vector3 p) => string.Format(CultureInfo.InvariantCulture, "({0:0.0}, {1:0.0})", p.x, p.y);
+    static string Colour(Color c) => string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", c.r, c.g, c.b);
+}
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        var host = new Host(args.Contains("--random"));
+        string line;
+        while (host.Running && (line = Console.ReadLine()) != null)
+            host.Execute(line, Console.Out);
+        host.Quit();
+    }
+}

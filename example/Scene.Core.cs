@@ -1,0 +1,305 @@
+// The scene's core: the HUD under the "Canvas", the managers, the camera, the family and the space car.
+using System.Collections.Generic;
+using CircularGravityForce;
+using SickscoreGames.HUDNavigationSystem;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Rendering.PostProcessing;
+using UnityEngine.UI;
+
+public static partial class Scene
+{
+    public static GameManager Game;
+    public static GameObject Hud, Ship, Baby;
+    public static Home OwnedHome;
+    public static List<Character> Family = new List<Character>();
+
+    static void BuildCore(bool random)
+    {
+        Family.Clear();
+
+        // Managers
+        Manager = Obj("Manager", tag: "Manager");
+        Manager.AddComponent<TimeManager>();
+        Manager.AddComponent<MoneyManager>();
+        Manager.AddComponent<FamilyManager>();
+        Manager.AddComponent<TextDatabase>();
+        Manager.AddComponent<SoundManager>();
+        Manager.AddComponent<AchievementsDatabase>();
+        Manager.AddComponent<UpgradesManager>();
+        Manager.AddComponent<MinigamesManager>();
+        Manager.AddComponent<EndGameProfile>();
+        Manager.AddComponent<HUDNavigationSystem>();
+        Manager.AddComponent<bl_MiniMap>();
+
+        var cam = Obj("Main Camera", tag: "MainCamera");
+        cam.transform.position = new Vector3(0, 0, -20);
+        cam.AddComponent<Camera>();
+        cam.AddComponent<CameraFollow>();
+        cam.AddComponent<PostProcessVolume>();
+
+        // HUD
+        Canvas = Obj("Canvas", tag: "Canvas");
+        Game = Canvas.AddComponent<GameManager>();
+        Game.Evento = Obj("EventSystem").AddComponent<EventSystem>();
+        Hud = Obj("PlayerHUD", Canvas);
+        Game.PlayerHUD = Hud;
+        Game.MoneyText = Label(Hud, "Money");
+        var moneyAnim = Obj("MoneyChangeAnim", Hud);
+        moneyAnim.AddComponent<Animator>();
+        Game.MoneyChange = Label(moneyAnim, "MoneyChange");
+        Game.Time = new[] { Label(Hud, "Minutes"), Label(Hud, "Hours"), Label(Hud, "Day"), Label(Hud, "Weekday") };
+        Game.work = Bar(Hud, "WorkBar");
+        Game.OptionsImages = Obj("OptionsImages", Hud);
+        Game.CarCaller = Obj("CarCallerButton", Hud);
+        Game.MapPanelHUD = Obj("MapPanel", Canvas);
+        Game.MapDisplayHUD = Obj("MapDisplay", Canvas);
+        Game.MapDisplayHUD.AddComponent<Animator>();
+        Game.NavigationHUD = Obj("Navigation", Canvas);
+        Game.NavigationHUD.AddComponent<Animator>();
+        Game.NavigationHUD.AddComponent<CanvasGroup>();
+        Game.ScheduleHUD = Obj("Schedule", Canvas);
+        Game.Upgrades = Obj("Upgrades", Canvas);
+        Game.SkillBar = Obj("SkillBar", Canvas);
+        Game.ApplyJobPanel = Obj("ApplyJobPanel", Canvas);
+        Game.OptionsMenu = Obj("OptionsMenu", Canvas);
+        Game.SettingsMenu = Obj("SettingsMenu", Canvas);
+
+        // Family member buttons (F1-F3)
+        for (int i = 0; i < 3; i++)
+        {
+            var b = Obj("PjBTN" + (i + 1), Hud).AddComponent<PjBTN>();
+            b.BtnIMG = Picture(b.gameObject, "Button");
+            b.IconImage = Picture(b.gameObject, "Icon");
+            b.SelectedColor = Color.yellow;
+            b.NonSelectedColor = Color.gray;
+            Game.PjsBtn.Add(b);
+        }
+
+        // Status panel: bars health, hunger, work, family, baby's hunger, happiness
+        var status = Obj("Status", Hud).AddComponent<StatusPanel>();
+        status.Panel = Obj("StatusPanel", status.gameObject);
+        string[] bars = { "Health", "Hunger", "Work", "Family", "BabyHunger", "Happiness" };
+        foreach (var b in bars)
+        {
+            status.Bars.Add(Bar(status.Panel, b + "Bar"));
+            status.MiniBars.Add(Bar(status.gameObject, b + "MiniBar"));
+        }
+        status.Name = Label(status.Panel, "Name", "Name");
+        status.ActualName = Label(status.gameObject, "FocusedName");
+        status.WS = Label(status.Panel, "WS");
+        status.Panel.SetActive(false);
+
+        // Task indicator
+        var task = Obj("TaskIndicator", Canvas);
+        task.AddComponent<Animator>();
+        Game.taskIndicator = task.AddComponent<TaskIndicator>();
+        Game.taskIndicator.panel = Obj("TaskPanel", task);
+        Game.taskIndicator.panel.AddComponent<CanvasGroup>();
+        Game.taskIndicator.taskName = Label(Game.taskIndicator.panel, "TaskName");
+        Game.taskIndicator.timeRange = Label(Game.taskIndicator.panel, "TaskHours");
+        Game.taskIndicator.Icon = Picture(Game.taskIndicator.panel, "TaskIcon");
+        Game.taskIndicator.Arrow = Obj("Arrow", Game.taskIndicator.panel).transform;
+        Game.taskIndicator.Pointer = Obj("Pointer", Game.taskIndicator.panel).transform;
+
+        // Action indicator
+        Game.actionIndicatorHUD = Obj("ActionIndicator", Canvas);
+        var indicator = Game.actionIndicatorHUD.AddComponent<ActionIndicator>();
+        indicator.Panel = Obj("IndicatorPanel", Game.actionIndicatorHUD);
+        indicator.Title = Label(indicator.Panel, "IndicatorTitle");
+        indicator.Description = Label(indicator.Panel, "IndicatorDescription");
+        indicator.Price = Label(indicator.Panel, "IndicatorPrice");
+        indicator.Button = Label(indicator.Panel, "IndicatorButton");
+        indicator.Panel.SetActive(false);
+
+        // Speech bubble
+        var message = Prefab("Message");
+        var msj = message.AddComponent<Message>();
+        msj.textUI = Label(message, "MessageText");
+        msj.anim = message.AddComponent<Animator>();
+        msj.Background = message.AddComponent<Image>();
+        msj.Backgrounds = new[] { Sprite("Normal"), Sprite("Think"), Sprite("Shout") };
+        Game.spawnedMessage = message;
+
+        // End of day
+        var endOfDay = Obj("EndOfDay", Canvas).AddComponent<EndOfDay>();
+        endOfDay.Panel = Obj("EndOfDayPanel", endOfDay.gameObject);
+        Label(endOfDay.Panel, "EndOfDayText", "The day is over");
+        endOfDay.Panel.SetActive(false);
+
+        // Game over
+        Game.GameOverPanel = Obj("GameOverPanel", Canvas);
+        Game.GameOverPanel.AddComponent<CanvasGroup>();
+        Game.TimeOver = Label(Game.GameOverPanel, "TimeOver");
+        Game.DrivingText = Label(Game.GameOverPanel, "Driving");
+        Game.FloatingText = Label(Game.GameOverPanel, "Floating");
+        Game.AtHomeText = Label(Game.GameOverPanel, "AtHome");
+        Game.AtWorkText = Label(Game.GameOverPanel, "AtWork");
+        Game.ProfileText = Label(Game.GameOverPanel, "Profile");
+        Game.MoneyEarned = Label(Game.GameOverPanel, "MoneyEarned");
+        Game.MoneySpent = Label(Game.GameOverPanel, "MoneySpent");
+        Game.Balance = Label(Game.GameOverPanel, "Balance");
+        Game.AchievementsEnd = Obj("AchievementsEnd", Canvas);
+        Game.AchievementsEnd.AddComponent<AchievementEndPanel>().List = Label(Game.AchievementsEnd, "EndGoals");
+
+        // Toast and goals panel
+        var toast = Obj("GeneralMsj", Canvas).AddComponent<GeneralMsj>();
+        toast.Panel = Obj("ToastPanel", toast.gameObject);
+        toast.Text = Label(toast.Panel, "ToastText");
+        toast.Icon = Picture(toast.Panel, "ToastIcon");
+        toast.Panel.SetActive(false);
+        var goals = Obj("Goals", Canvas).AddComponent<AchievementPanel>();
+        goals.Panel = Obj("GoalsPanel", goals.gameObject);
+        goals.List = Label(goals.Panel, "GoalsList");
+        goals.Panel.SetActive(false);
+
+        // Loading screen: a press starts play
+        Game.LS = Obj("LoadingScreen", Canvas);
+        var loader = Game.LS.AddComponent<LevelLoader>();
+        loader.LSAnimator = Game.LS.AddComponent<Animator>();
+        loader.Holder = Obj("Holder", Game.LS);
+        Label(loader.Holder, "PressToPlay", "Press any key to play");
+        loader.Loading = Obj("Loading", loader.Holder);
+        Label(loader.Loading, "LoadingText", "Loading...");
+        Game.Loading = loader.Loading;
+        Game.LS.SetActive(false);
+
+        // Car caller: the space checker and the portal
+        var checker = Prefab("SpaceChecker");
+        checker.AddComponent<CheckSpace>();
+        Box(checker, 3, true);
+        Game.SpaceChecker = checker;
+        var portal = Prefab("Portal");
+        Body(portal, 1).isKinematic = true;
+        Game.Portal = portal;
+
+        BuildFamily();
+        BuildCar();
+
+        // A boost pickup in open space
+        var boost = Obj("BoostPickup", null, 10, 10, "Boost");
+        Box(boost, 1, true);
+        boost.AddComponent<BoostParticle>();
+    }
+
+    static void BuildFamily()
+    {
+        string[] names = { "Dad", "Mom", "Kid" };
+        for (int i = 0; i < 3; i++)
+        {
+            var pj = Obj(names[i], null, i * 1.5f, -6, "Player");
+            var c = pj.AddComponent<Character>();
+            c.type = i < 2 ? Character.Type.Adult : Character.Type.Kid;
+            c.Focused = i == 0;
+            var stats = pj.AddComponent<Stats>();
+            stats.Player2 = i == 1;
+            var propeller = pj.AddComponent<Propeller>();
+            propeller.force = 1;
+            propeller.MaxSpeed = 20;
+            pj.AddComponent<Rotations>();
+            Body(pj, 1);
+            Box(pj, 1);
+            Lights(pj, BurstLights.LightTypes.Player);
+            pj.AddComponent<bl_MiniMapItem>();
+            Game.CharactersInOrder.Add(c);
+            Family.Add(c);
+        }
+
+        Baby = Obj("Baby", null, 0, -7, "Baby");
+        Baby.AddComponent<Baby>();
+        Baby.AddComponent<Stats>();
+        Body(Baby, 1);
+        Box(Baby, 0.5f);
+
+        // The owned home the family starts in; FamilySpawner places them there
+        var home = Obj("Home", null, 0, -6);
+        home.AddComponent<bl_MiniMapItem>();
+        OwnedHome = home.AddComponent<Home>();
+        OwnedHome.IsOwned = true;
+        Box(home, 6, true);
+        for (int i = 0; i < 4; i++)
+            OwnedHome.FamilySpawnPoints.Add(Obj("SpawnPoint" + i, home, i * 1.5f - 2, -6).transform);
+        OwnedHome.CarSpawner = Obj("CarSpawner", home, 8, -6).transform;
+        Obj("FamilySpawner").AddComponent<FamilySpawner>();
+    }
+
+    static void BuildCar()
+    {
+        Ship = Obj("SpaceCar", null, 20, 0, "Ship");
+        var ship = Ship.AddComponent<SpaceShip>();
+        ship.MaxSpeed = 40;
+        ship.CarType = 0;
+        var propeller = Ship.AddComponent<Propeller>();
+        propeller.force = 1250;
+        Ship.AddComponent<Rotations>();
+        Body(Ship, 500);
+        Ship.AddComponent<Animator>();
+        Box(Ship, 5, true);
+        Ship.AddComponent<bl_MiniMapItem>();
+        ship.colisionparticle = Obj("CollisionParticle", Ship).AddComponent<ParticleSystem>();
+        ship.EjectParticle = Obj("EjectParticle", Ship).AddComponent<ParticleSystem>();
+        var highlight = Obj("Highlight", Ship).AddComponent<Highlight>();
+        highlight.Glow = Obj("Glow", highlight.gameObject);
+        Lights(Ship, BurstLights.LightTypes.Car);
+
+        // The car model spawned by SpawnObject: seats, door animator with its collider, engine particles
+        var model = Prefab("SpaceRiderModel");
+        var door = Obj("Body", model);
+        door.AddComponent<Animator>();
+        Box(door, 2);
+        var engine = Obj("Engine", model);
+        engine.layer = 11;
+        engine.AddComponent<ParticleSystem>();
+        engine.AddComponent<TrailRenderer>();
+        var boostFx = Obj("BoostFx", model, tag: "Boost");
+        boostFx.AddComponent<ParticleSystem>();
+        Seat(model, "DriverSeat", Character.Type.Adult, true);
+        Seat(model, "AdultSeat", Character.Type.Adult, false);
+        Seat(model, "KidSeat", Character.Type.Kid, false);
+        var spawn = Obj("Model", Ship).AddComponent<SpawnObject>();
+        spawn.prefab = new[] { model };
+        spawn.FromOtherScript = true;
+        ship.Model = spawn.gameObject;
+
+        var carBar = Prefab("CarBar");
+        Bar(carBar, "CarHealth");
+        ship.CarBar = carBar;
+        Game.Ship = ship;
+    }
+
+    static void Seat(GameObject model, string name, Character.Type type, bool driver)
+    {
+        var seat = Obj(name, model).AddComponent<SpawnInCar>();
+        seat.type = type;
+        seat.driver = driver;
+    }
+
+    // The burst charge lights: three lights on a member, one on the car
+    static void Lights(GameObject owner, BurstLights.LightTypes type)
+    {
+        var lights = Obj("BurstLights", owner).AddComponent<BurstLights>();
+        lights.Type = type;
+        lights.TurnOff = new Material();
+        lights.LoadingMaterial = new Material();
+        int count = type == BurstLights.LightTypes.Car ? 1 : 3;
+        lights.Lights = new AnimateLight[count];
+        for (int i = 0; i < count; i++)
+        {
+            var light = Obj("Light" + i, lights.gameObject);
+            light.AddComponent<Renderer>().material = new Material();
+            lights.Lights[i] = light.AddComponent<AnimateLight>();
+        }
+    }
+
+    public static Bar Bar(GameObject parent, string name)
+    {
+        var bar = Obj(name, parent).AddComponent<Bar>();
+        bar.Fill = Picture(bar.gameObject, name + "Fill");
+        return bar;
+    }
+
+    static Sprite Sprite(string name)
+    {
+        return Resources.Load<Sprite>(name);
+    }
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+//The goals panel of the options menu: every achievement, [x] when completed
+public class AchievementPanel : MonoBehaviour
+{
+    public GameObject Panel;
+    public Text List;
+    [HideInInspector] public bool Showing;
+
+    public void Show()
+    {
+        string text = "";
+        foreach (Achievement a in AchievementsDatabase.instance.AchievementsData)
+        {
+            text += (AchievementsDatabase.instance.CheckIfInList(a) ? "[x] " : "[ ] ") + a.Name + " - " + a.Description + " ($" + a.Reward + ")\n";
+        }
+        List.text = text;
+        Panel.SetActive(true);
+        Showing = true;
+    }
+
+    public void Hide()
+    {
+        Panel.SetActive(false);
+        Showing = false;
+        GameManager.instance.ResumeGame(true);
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+//A bar (health, hunger, work...): the Fill image is scaled on x to value / max
+public class Bar : MonoBehaviour
+{
+    public Image Fill;
+
+    public bool Showing
+    {
+        get { return gameObject.activeInHierarchy; }
+    }
+
+    public void ChangeBar(float value, float max)
+    {
+        float fill = max > 0 ? value / max : 0;
+        if (fill < 0) fill = 0;
+        if (fill > 1) fill = 1;
+        Fill.transform.localScale = new Vector3(fill, 1, 1);
+    }
+}
