@@ -79,16 +79,16 @@ public class Host
         sb.AppendLine("  shown: " + string.Join(", ", shown.Where(o => o.transform.childCount > 0 && o.GetComponent<Text>() == null).Select(o => o.name)));
         foreach (var go in shown)
         {
-            var text = go.GetComponent<Text>();
             var image = go.GetComponent<Image>();
             var bar = go.GetComponent<Bar>();
-            if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
-                sb.AppendLine("  " + go.name + ": " + text.text.Replace("\n", " | "));
             if (image != null && image.color != Color.white)
                 sb.AppendLine("  " + go.name + " colour " + Colour(image.color));
             if (bar != null)
                 sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0} {1:0.00}", go.name, bar.Fill.transform.localScale.x));
         }
+        foreach (var text in Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Text>()))
+            if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
+                sb.AppendLine("  " + text.name + ": " + text.text.Replace("\n", " | "));
         foreach (var rig in Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null))
             sb.AppendLine("  body " + rig.name + " at " + Position(rig.transform.position) + (rig.isKinematic ? " (held)" : ""));
         if (Camera.main != null) sb.AppendLine("  camera at " + Position(Camera.main.transform.position));

@@ -51,7 +51,10 @@ public static partial class Scene
         Game.Time = new[] { Label(Hud, "Minutes"), Label(Hud, "Hours"), Label(Hud, "Day"), Label(Hud, "Weekday") };
         Game.work = Bar(Hud, "WorkBar");
         Game.OptionsImages = Obj("OptionsImages", Hud);
-        Game.CarCaller = Obj("CarCallerButton", Hud);
+        Game.CarCaller = Btn(Hud, "CarCallerButton", () => Game.CallCar()).gameObject;
+        Btn(Hud, "PauseButton", () => Game.ChangeTimeSpeed(0));
+        Btn(Hud, "PlayButton", () => Game.ChangeTimeSpeed(1));
+        Btn(Hud, "FastButton", () => Game.ChangeTimeSpeed(2));
         Game.MapPanelHUD = Obj("MapPanel", Canvas);
         Game.MapDisplayHUD = Obj("MapDisplay", Canvas);
         Game.MapDisplayHUD.AddComponent<Animator>();
@@ -68,7 +71,8 @@ public static partial class Scene
         // Family member buttons (F1-F3)
         for (int i = 0; i < 3; i++)
         {
-            var b = Obj("PjBTN" + (i + 1), Hud).AddComponent<PjBTN>();
+            int number = i;
+            var b = Btn(Hud, "PjBTN" + (i + 1), () => Game.ChangeDirectFocus(number)).gameObject.AddComponent<PjBTN>();
             b.BtnIMG = Picture(b.gameObject, "Button");
             b.IconImage = Picture(b.gameObject, "Icon");
             b.SelectedColor = Color.yellow;
@@ -89,6 +93,7 @@ public static partial class Scene
         status.ActualName = Label(status.gameObject, "FocusedName");
         status.WS = Label(status.Panel, "WS");
         status.Panel.SetActive(false);
+        Btn(Hud, "StatusButton", () => status.Show());
 
         // Task indicator
         var task = Obj("TaskIndicator", Canvas);
@@ -110,6 +115,7 @@ public static partial class Scene
         indicator.Description = Label(indicator.Panel, "IndicatorDescription");
         indicator.Price = Label(indicator.Panel, "IndicatorPrice");
         indicator.Button = Label(indicator.Panel, "IndicatorButton");
+        Btn(indicator.Panel, "IndicatorButton", () => Game.AcionItem());
         indicator.Panel.SetActive(false);
 
         // Speech bubble
@@ -125,6 +131,7 @@ public static partial class Scene
         var endOfDay = Obj("EndOfDay", Canvas).AddComponent<EndOfDay>();
         endOfDay.Panel = Obj("EndOfDayPanel", endOfDay.gameObject);
         Label(endOfDay.Panel, "EndOfDayText", "The day is over");
+        Btn(endOfDay.Panel, "EndOfDayButton", () => Game.HideEndDayPanel());
         endOfDay.Panel.SetActive(false);
 
         // Game over
@@ -176,6 +183,11 @@ public static partial class Scene
         BuildFamily();
         BuildCar();
 
+        // Left Ctrl: the scripted message over the home
+        var scripted = Prefab("ScriptedBubble");
+        Label(scripted, "ScriptedText", "Welcome home!");
+        Obj("ScriptedMessage", null, 0, -4).AddComponent<ScriptedMessage>().prefab = scripted;
+
         // A boost pickup in open space
         var boost = Obj("BoostPickup", null, 10, 10, "Boost");
         Box(boost, 1, true);
@@ -194,10 +206,10 @@ public static partial class Scene
             var stats = pj.AddComponent<Stats>();
             stats.Player2 = i == 1;
             var propeller = pj.AddComponent<Propeller>();
-            propeller.force = 1;
+            propeller.force = 10;
             propeller.MaxSpeed = 20;
             pj.AddComponent<Rotations>();
-            Body(pj, 1);
+            Body(pj, 10);
             Box(pj, 1);
             Lights(pj, BurstLights.LightTypes.Player);
             pj.AddComponent<bl_MiniMapItem>();

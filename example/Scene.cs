@@ -18,11 +18,12 @@ public static partial class Scene
         BuildWorld(random);  // stations, traffic, hazards, minimap, effects (Scene.World.cs)
     }
 
+    // x, y: the world position; a child given none sits on its parent.
     public static GameObject Obj(string name, GameObject parent = null, float x = 0, float y = 0, string tag = null)
     {
         var go = new GameObject(name);
         if (parent != null) go.transform.SetParent(parent.transform, false);
-        go.transform.position = new Vector3(x, y, 0);
+        if (parent == null || x != 0 || y != 0) go.transform.position = new Vector3(x, y, 0);
         if (tag != null) go.tag = tag;
         return go;
     }
