@@ -49,7 +49,7 @@ public static partial class Scene
         moneyAnim.AddComponent<Animator>();
         Game.MoneyChange = Label(moneyAnim, "MoneyChange");
         Game.Time = new[] { Label(Hud, "Minutes"), Label(Hud, "Hours"), Label(Hud, "Day"), Label(Hud, "Weekday") };
-        Game.work = Bar(Hud, "WorkBar");
+        Game.work = Bar(Hud, "WorkProgress");
         Game.OptionsImages = Obj("OptionsImages", Hud);
         Game.CarCaller = Btn(Hud, "CarCallerButton", () => Game.CallCar()).gameObject;
         Btn(Hud, "PauseButton", () => Game.ChangeTimeSpeed(0));
@@ -122,6 +122,7 @@ public static partial class Scene
         var message = Prefab("Message");
         var msj = message.AddComponent<Message>();
         msj.textUI = Label(message, "MessageText");
+        msj.duration = 5;
         msj.anim = message.AddComponent<Animator>();
         msj.Background = message.AddComponent<Image>();
         msj.Backgrounds = new[] { Sprite("Normal"), Sprite("Think"), Sprite("Shout") };
@@ -188,8 +189,8 @@ public static partial class Scene
         Label(scripted, "ScriptedText", "Welcome home!");
         Obj("ScriptedMessage", null, 0, -4).AddComponent<ScriptedMessage>().prefab = scripted;
 
-        // A boost pickup in open space
-        var boost = Obj("BoostPickup", null, 10, 10, "Boost");
+        // A boost pickup on the car's way
+        var boost = Obj("BoostPickup", null, 16, -6, "Boost");
         Box(boost, 1, true);
         boost.AddComponent<BoostParticle>();
     }
@@ -291,14 +292,14 @@ public static partial class Scene
     {
         var lights = Obj("BurstLights", owner).AddComponent<BurstLights>();
         lights.Type = type;
-        lights.TurnOff = new Material();
-        lights.LoadingMaterial = new Material();
+        lights.TurnOff = new Material { name = "Off" };
+        lights.LoadingMaterial = new Material { name = "Loading" };
         int count = type == BurstLights.LightTypes.Car ? 1 : 3;
         lights.Lights = new AnimateLight[count];
         for (int i = 0; i < count; i++)
         {
             var light = Obj("Light" + i, lights.gameObject);
-            light.AddComponent<Renderer>().material = new Material();
+            light.AddComponent<Renderer>().material = new Material { name = "Ready" };
             lights.Lights[i] = light.AddComponent<AnimateLight>();
         }
     }
