@@ -40,7 +40,11 @@ public static partial class Scene
 
         // HUD
         Canvas = Obj("Canvas", tag: "Canvas");
+        // The settings start first: they stop the last scene's sounds before the game's music starts
+        var settings = Obj("SettingsMenu", Canvas);
+        settings.AddComponent<settingsMenu>();
         Game = Canvas.AddComponent<GameManager>();
+        Game.SettingsMenu = settings;
         Game.Evento = Obj("EventSystem").AddComponent<EventSystem>();
         Hud = Obj("PlayerHUD", Canvas);
         Game.PlayerHUD = Hud;
@@ -66,7 +70,6 @@ public static partial class Scene
         Game.SkillBar = Obj("SkillBar", Canvas);
         Game.ApplyJobPanel = Obj("ApplyJobPanel", Canvas);
         Game.OptionsMenu = Obj("OptionsMenu", Canvas);
-        Game.SettingsMenu = Obj("SettingsMenu", Canvas);
 
         // Family member buttons (F1-F3)
         for (int i = 0; i < 3; i++)

@@ -107,6 +107,7 @@ public class AchievementsDatabase : MonoBehaviour
         {
             File.Delete(Application.persistentDataPath + "/Achievements.dat");
         }
+        AchievementInventory.Clear();
         settingsMenu.instance.GeneralMessageWarning("Goals Progress Reset! \n    File Deleted Successfully!");
     }
 
@@ -178,6 +179,7 @@ public class AchievementsDatabase : MonoBehaviour
             Sprite image = Resources.Load<Sprite>(a.IconLocation);
             GameManager.instance.GeneralMessage(a.Name + " Completed!", image);
             AchievementsEarnedThisSession.Add(a);
+            MoneyManager.instance.AddMoney(a.Reward);
         }
     }
 

@@ -75,7 +75,7 @@ public class Character : MonoBehaviour
     //Action on the car, a place or anything near that set itself as usable
     public void Use()
     {
-        if (NearUsableObj != null && !Driving && !Interacting && !stats.Dead)
+        if (NearUsableObj != null && !Driving && !Interacting && !stats.Dead && GameManager.instance.InputsON)
         {
             NearUsableObj.SendMessage("Action");
         }

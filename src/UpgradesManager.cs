@@ -21,8 +21,8 @@ public class UpgradesManager : MonoBehaviour
         }
 
         //Propeller, SpaceShip and Revive read PropellerU[0..3] and SpaceSuitU[3]: the lists get their four upgrades if the scene left them empty
-        Fill(PropellerU, "Turbo Propeller", "Twice the propeller force", "Power Burst", "Bursts push twice as hard",
-            "Boost Booster", "Boost pickups push twice as hard", "Armored Car", "The car takes half the damage");
+        Fill(PropellerU, "Turbo Propeller", "Twice the propeller force", "Power Burst", "Bursts recharge twice as fast",
+            "Boost Booster", "Boost pickups last twice as long", "Armored Car", "The car takes half the damage");
         Fill(SpaceSuitU, "Suit Upgrade I", "A better space suit", "Suit Upgrade II", "A better space suit",
             "Suit Upgrade III", "A better space suit", "Medic Suit", "Reviving a family member costs half the health");
         Fill(BabyCapsuleU, "Capsule Upgrade I", "A better baby capsule", "Capsule Upgrade II", "A better baby capsule",
