@@ -83,6 +83,14 @@ public class Host
             var bar = go.GetComponent<Bar>();
             if (image != null && image.color != Color.white)
                 sb.AppendLine("  " + go.name + " colour " + Colour(image.color));
+            if (image != null && image.sprite != null)
+                sb.AppendLine("  " + go.name + " shows " + image.sprite.name);
+            if (go.GetComponent<Dropdown>() is Dropdown d && d.options.Count > 0)
+                sb.AppendLine("  " + go.name + ": " + d.options[d.value]);
+            if (go.GetComponent<Toggle>() is Toggle t)
+                sb.AppendLine("  " + go.name + (t.isOn ? " on" : " off"));
+            if (go.GetComponent<Slider>() is Slider sl)
+                sb.AppendLine("  " + go.name + " " + sl.value.ToString(CultureInfo.InvariantCulture));
             if (bar != null)
                 sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0} {1:0.00}", go.name, bar.Fill.transform.localScale.x));
         }
