@@ -17,6 +17,8 @@ public static partial class Scene
     static void BuildCore(bool random)
     {
         Family.Clear();
+        // Before the GameManager: in random mode it fills Players and sets the focus first
+        Obj("FamilySpawner").AddComponent<FamilySpawner>();
 
         // Managers
         Manager = Obj("Manager", tag: "Manager");
@@ -184,7 +186,7 @@ public static partial class Scene
         Body(portal, 1).isKinematic = true;
         Game.Portal = portal;
 
-        BuildFamily();
+        BuildFamily(random);
         BuildCar();
 
         // Left Ctrl: the scripted message over the home
@@ -198,7 +200,7 @@ public static partial class Scene
         boost.AddComponent<BoostParticle>();
     }
 
-    static void BuildFamily()
+    static void BuildFamily(bool random)
     {
         string[] names = { "Dad", "Mom", "Kid" };
         for (int i = 0; i < 3; i++)
@@ -217,7 +219,7 @@ public static partial class Scene
             Box(pj, 1);
             Lights(pj, BurstLights.LightTypes.Player);
             pj.AddComponent<bl_MiniMapItem>();
-            Game.CharactersInOrder.Add(c);
+            if (random) pj.SetActive(false); else Game.CharactersInOrder.Add(c);
             Family.Add(c);
         }
 
@@ -226,6 +228,7 @@ public static partial class Scene
         Baby.AddComponent<Stats>();
         Body(Baby, 1);
         Box(Baby, 0.5f);
+        if (random) Baby.SetActive(false); // FamilySpawner makes a random family
 
         // The owned home the family starts in; FamilySpawner places them there
         var home = Obj("Home", null, 0, -6);
@@ -236,7 +239,6 @@ public static partial class Scene
         for (int i = 0; i < 4; i++)
             OwnedHome.FamilySpawnPoints.Add(Obj("SpawnPoint" + i, home, i * 1.5f - 2, -6).transform);
         OwnedHome.CarSpawner = Obj("CarSpawner", home, 8, -6).transform;
-        Obj("FamilySpawner").AddComponent<FamilySpawner>();
     }
 
     static void BuildCar()

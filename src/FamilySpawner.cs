@@ -109,6 +109,7 @@ public class FamilySpawner : MonoBehaviour
             character.ID = ID;
             ID++;
             manager.Players.Add(obj);
+            manager.CharactersInOrder.Add(character);
         }
     }
 
