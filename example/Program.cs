@@ -99,7 +99,7 @@ public class Host
                 sb.AppendLine("  " + text.name + ": " + text.text.Replace("\n", " | "));
         foreach (var rig in Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null))
             sb.AppendLine("  body " + rig.name + " at " + Position(rig.transform.position) + (rig.isKinematic ? " (held)" : ""));
-        if (Camera.main != null) sb.AppendLine("  camera at " + Position(Camera.main.transform.position));
+        if (Camera.main != null) sb.AppendLine("  camera at " + Position(Camera.main.transform.position) + string.Format(CultureInfo.InvariantCulture, " z {0:0.0}", Camera.main.transform.position.z));
         return sb.ToString();
     }
 
