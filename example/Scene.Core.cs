@@ -205,20 +205,9 @@ public static partial class Scene
         string[] names = { "Dad", "Mom", "Kid" };
         for (int i = 0; i < 3; i++)
         {
-            var pj = Obj(names[i], null, i * 1.5f, -6, "Player");
-            var c = pj.AddComponent<Character>();
-            c.type = i < 2 ? Character.Type.Adult : Character.Type.Kid;
+            var pj = Obj(names[i], null, i * 1.5f, -6);
+            var c = Member(pj, i < 2 ? Character.Type.Adult : Character.Type.Kid, i == 1);
             c.Focused = i == 0;
-            var stats = pj.AddComponent<Stats>();
-            stats.Player2 = i == 1;
-            var propeller = pj.AddComponent<Propeller>();
-            propeller.force = 10;
-            propeller.MaxSpeed = 20;
-            pj.AddComponent<Rotations>();
-            Body(pj, 10);
-            Box(pj, 1);
-            Lights(pj, BurstLights.LightTypes.Player);
-            pj.AddComponent<bl_MiniMapItem>();
             if (random) pj.SetActive(false); else Game.CharactersInOrder.Add(c);
             Family.Add(c);
         }
@@ -283,6 +272,24 @@ public static partial class Scene
         Bar(carBar, "CarHealth");
         ship.CarBar = carBar;
         Game.Ship = ship;
+    }
+
+    // A family member: the scene's own and the FamilySpawner's templates are made alike
+    public static Character Member(GameObject pj, Character.Type type, bool mother)
+    {
+        pj.tag = "Player";
+        var c = pj.AddComponent<Character>();
+        c.type = type;
+        pj.AddComponent<Stats>().Player2 = mother;
+        var propeller = pj.AddComponent<Propeller>();
+        propeller.force = 10;
+        propeller.MaxSpeed = 20;
+        pj.AddComponent<Rotations>();
+        Body(pj, 10);
+        Box(pj, 1);
+        Lights(pj, BurstLights.LightTypes.Player);
+        pj.AddComponent<bl_MiniMapItem>();
+        return c;
     }
 
     static void Seat(GameObject model, string name, Character.Type type, bool driver)

@@ -40,8 +40,8 @@ public static partial class Scene
         }
         var family = Object.FindObjectsOfType<FamilySpawner>()[0];
         family.SpawnPoints = OwnedHome.FamilySpawnPoints.ToArray();
-        family.AdultPrefabs = new[] { Member("Father", Character.Type.Adult, false), Member("Mother", Character.Type.Adult, true) };
-        family.KidPrefabs = new[] { Member("Son", Character.Type.Kid, false), Member("Daughter", Character.Type.Kid, false) };
+        family.AdultPrefabs = new[] { Template("Father", Character.Type.Adult, false), Template("Mother", Character.Type.Adult, true) };
+        family.KidPrefabs = new[] { Template("Son", Character.Type.Kid, false), Template("Daughter", Character.Type.Kid, false) };
         var baby = Prefab("Baby");
         baby.tag = "Baby";
         baby.AddComponent<Baby>();
@@ -105,21 +105,10 @@ public static partial class Scene
         return station;
     }
 
-    // A family member template for the FamilySpawner, made like the scene's own members
-    static GameObject Member(string name, Character.Type type, bool mother)
+    static GameObject Template(string name, Character.Type type, bool mother)
     {
         var pj = Prefab(name);
-        pj.tag = "Player";
-        pj.AddComponent<Character>().type = type;
-        pj.AddComponent<Stats>().Player2 = mother;
-        var propeller = pj.AddComponent<Propeller>();
-        propeller.force = 10;
-        propeller.MaxSpeed = 20;
-        pj.AddComponent<Rotations>();
-        Body(pj, 10);
-        Box(pj, 1);
-        Lights(pj, BurstLights.LightTypes.Player);
-        pj.AddComponent<bl_MiniMapItem>();
+        Member(pj, type, mother);
         return pj;
     }
 
