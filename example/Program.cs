@@ -91,6 +91,8 @@ public class Host
                 sb.AppendLine("  " + go.name + (t.isOn ? " on" : " off"));
             if (go.GetComponent<Slider>() is Slider sl)
                 sb.AppendLine("  " + go.name + " " + sl.value.ToString(CultureInfo.InvariantCulture));
+            if (go.transform.childCount == 0 && go.GetComponents<Component>().Length == 1 && go.transform.localPosition != Vector3.zero) // a marker: where it stands
+                sb.AppendLine("  " + go.name + " at " + Position(go.transform.localPosition));
             if (bar != null)
                 sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0} {1:0.00}", go.name, bar.Fill.transform.localScale.x));
         }

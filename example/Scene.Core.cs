@@ -45,7 +45,12 @@ public static partial class Scene
         // The settings start first: they stop the last scene's sounds before the game's music starts
         var settings = Obj("SettingsMenu", Canvas);
         settings.AddComponent<settingsMenu>();
+        // The task indicator too: GameManager.Start already asks it to show
+        var task = Obj("TaskIndicator", Canvas);
+        task.AddComponent<Animator>();
+        var taskIndicator = task.AddComponent<TaskIndicator>();
         Game = Canvas.AddComponent<GameManager>();
+        Game.taskIndicator = taskIndicator;
         Game.SettingsMenu = settings;
         Game.Evento = Obj("EventSystem").AddComponent<EventSystem>();
         Hud = Obj("PlayerHUD", Canvas);
@@ -101,9 +106,6 @@ public static partial class Scene
         Btn(Hud, "StatusButton", () => status.Show());
 
         // Task indicator
-        var task = Obj("TaskIndicator", Canvas);
-        task.AddComponent<Animator>();
-        Game.taskIndicator = task.AddComponent<TaskIndicator>();
         Game.taskIndicator.panel = Obj("TaskPanel", task);
         Game.taskIndicator.panel.AddComponent<CanvasGroup>();
         Game.taskIndicator.taskName = Label(Game.taskIndicator.panel, "TaskName");

@@ -44,6 +44,7 @@ public class TaskIndicator : MonoBehaviour
             if (!character.Focused && !Once)
             {
                 Once = true;
+                GameManager.instance.ShowingTaskIndicator = false;
                 Alpha = 1f;
                 CancelInvoke("FadeIn");
                 CancelInvoke("FadeOut");
