@@ -182,8 +182,9 @@ public static partial class Scene
         // Car caller: the space checker and the portal
         var checker = Prefab("SpaceChecker");
         checker.AddComponent<CheckSpace>();
-        Box(checker, 3, true);
+        Box(checker, 2, true); // the car's body
         Game.SpaceChecker = checker;
+        Game.layerMask = new LayerMask { value = ~0 }; // Everything
         var portal = Prefab("Portal");
         Body(portal, 1).isKinematic = true;
         Game.Portal = portal;

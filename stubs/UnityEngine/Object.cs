@@ -187,7 +187,7 @@ namespace UnityEngine
 
     public class CanvasGroup : Behaviour { public float alpha = 1; }
 
-    public struct LayerMask { public int value; }
+    public struct LayerMask { public int value; public static implicit operator int(LayerMask m) => m.value; }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }

@@ -118,6 +118,15 @@ namespace UnityEngine
 
         internal static void Reset() { ignored.Clear(); touching.Clear(); }
 
+        // The enabled colliders (triggers too) of active objects on layerMask that meet the axis-aligned box.
+        public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask)
+        {
+            Vector3 h = halfExtents;
+            Func<Vector3, Vector3> clamp = p => new Vector3(Mathf.Clamp(p.x, center.x - h.x, center.x + h.x), Mathf.Clamp(p.y, center.y - h.y, center.y + h.y), Mathf.Clamp(p.z, center.z - h.z, center.z + h.z));
+            return Engine.comps.OfType<Collider>().Where(c => c.enabled && c.gameObject.activeInHierarchy && (layerMask & 1 << c.gameObject.layer) != 0
+                && (c.Holds(clamp(c.C)) || clamp(c.Closest(center)) == c.Closest(center))).ToArray();
+        }
+
         internal static void Step(float dt)
         {
             foreach (Rigidbody r in Engine.comps.OfType<Rigidbody>().ToArray()) if (r.gameObject.activeInHierarchy) r.Step(dt);
