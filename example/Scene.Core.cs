@@ -12,13 +12,14 @@ public static partial class Scene
     public static GameManager Game;
     public static GameObject Hud, Ship, Baby;
     public static Home OwnedHome;
+    public static FamilySpawner Spawner;
     public static List<Character> Family = new List<Character>();
 
     static void BuildCore(bool random)
     {
         Family.Clear();
         // Before the GameManager: in random mode it fills Players and sets the focus first
-        Obj("FamilySpawner").AddComponent<FamilySpawner>();
+        Spawner = Obj("FamilySpawner").AddComponent<FamilySpawner>();
 
         // Managers
         Manager = Obj("Manager", tag: "Manager");
@@ -121,8 +122,7 @@ public static partial class Scene
         indicator.Title = Label(indicator.Panel, "IndicatorTitle");
         indicator.Description = Label(indicator.Panel, "IndicatorDescription");
         indicator.Price = Label(indicator.Panel, "IndicatorPrice");
-        indicator.Button = Label(indicator.Panel, "IndicatorButton");
-        Btn(indicator.Panel, "IndicatorButton", () => Game.AcionItem());
+        indicator.Button = Label(Btn(indicator.Panel, "IndicatorButton", () => Game.AcionItem()).gameObject, "IndicatorKey");
         indicator.Panel.SetActive(false);
 
         // Speech bubble

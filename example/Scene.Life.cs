@@ -47,7 +47,8 @@ public static partial class Scene
         Box(net, 1, true);
         Family[0].WorkInteractable = skillDesk;
         Family[1].WorkInteractable = timingDesk;
-        Family[2].WorkTask = Job(Obj("School", null, 14, 6), "School", Task.TaskType.School, 8, 15);
+        var desk = Spot(Group(null, "School", 14, 6, 4, "School", "Attend class", "Enter", new[] { Character.Type.Kid }), "SchoolDesk", 14, 6);
+        desk.task = Family[2].WorkTask = Job(desk.gameObject, "School", Task.TaskType.School, 8, 15);
 
         // Baby care: the crib holds the baby where it spawns; picked up, it is carried to the door at (2.5, -8.5),
         // where the daycare next door takes it; picked up there, back to the door, and the crib takes it again.

@@ -38,7 +38,7 @@ public static partial class Scene
             world.cantidad = 5;
             world.Prefabs = new[] { asteroid };
         }
-        var family = Object.FindObjectsOfType<FamilySpawner>()[0];
+        var family = Spawner;
         family.SpawnPoints = OwnedHome.FamilySpawnPoints.ToArray();
         family.AdultPrefabs = new[] { Template("Father", Character.Type.Adult, false), Template("Mother", Character.Type.Adult, true) };
         family.KidPrefabs = new[] { Template("Son", Character.Type.Kid, false), Template("Daughter", Character.Type.Kid, false) };

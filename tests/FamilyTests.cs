@@ -87,7 +87,7 @@ public class FamilyTests
         var p = new Play();
         string s = p.Do("axis Horizontal 1", "wait 1.5", "axis Horizontal 0", "wait 1");
         Assert.Contains("IndicatorTitle: Space Car", s);
-        Assert.Contains("IndicatorButton: Enter", s);
+        Assert.Contains("IndicatorKey: Enter", s);
         s = p.Do("press Action", "wait 3");
         Assert.Equal(Dad, Car.Driver);
         Assert.Contains("body Dad at (8.0, -6.0) (held)", s);

@@ -69,7 +69,7 @@ public class LifeTests
         Dad.stats.hunger = 50;
         string s = p.Do(Fly(0, -1, 0.2));
         Assert.Contains("IndicatorTitle: Kitchen", s);
-        Assert.Contains("IndicatorButton: Eat", s);
+        Assert.Contains("IndicatorKey: Eat", s);
 
         s = p.Do("press Action", "wait 0.5");
         Assert.Contains("body Dad at (-2.0, -8.0) (held)", s);
