@@ -62,7 +62,7 @@ public class Host
     public void Quit()
     {
         foreach (var go in Engine.Objects.ToList())
-            go.SendMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+            go.SendMessage("OnApplicationQuit");
     }
 
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);

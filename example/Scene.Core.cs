@@ -227,6 +227,7 @@ public static partial class Scene
         home.AddComponent<bl_MiniMapItem>();
         OwnedHome = home.AddComponent<Home>();
         OwnedHome.IsOwned = true;
+        Manager.GetComponent<FamilyManager>().OwnedHouses.Add(OwnedHome);
         Box(home, 6, true);
         for (int i = 0; i < 4; i++)
             OwnedHome.FamilySpawnPoints.Add(Obj("SpawnPoint" + i, home, i * 1.5f - 2, -6).transform);

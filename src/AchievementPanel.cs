@@ -6,7 +6,7 @@ public class AchievementPanel : MonoBehaviour
 {
     public GameObject Panel;
     public Text List;
-    [HideInInspector] public bool Showing;
+    public bool Showing => Panel.activeSelf;
 
     public void Show()
     {
@@ -17,13 +17,11 @@ public class AchievementPanel : MonoBehaviour
         }
         List.text = text;
         Panel.SetActive(true);
-        Showing = true;
     }
 
     public void Hide()
     {
         Panel.SetActive(false);
-        Showing = false;
         GameManager.instance.ResumeGame(true);
     }
 }

@@ -21,10 +21,8 @@ public class ActionIndicator : MonoBehaviour
 
     public void LoadInfoRevive(string title, string description, int price, string button)
     {
-        Title.text = title;
-        Description.text = description;
+        LoadInfo(title, description, 0, button);
         Price.text = "-" + price + " health";
-        Button.text = button;
     }
 
     public void Show(Vector3 pos, GameObject target)

@@ -3,7 +3,7 @@ using UnityEngine;
 //Main camera: follows the member in focus on x/y; Zoom (set by Character.ChangeZoom) moves it back
 public class CameraFollow : MonoBehaviour
 {
-    public Transform target;
+    Transform target;
     [HideInInspector] public float Zoom;
     float distance;
 

@@ -17,7 +17,6 @@ public class Character : MonoBehaviour
     [HideInInspector] public Propeller propeller;
     public Interactable WorkInteractable;
     public TaskReader WorkTask;
-    Animator anim;
     Station station;
     Basket ball;
 
@@ -27,7 +26,6 @@ public class Character : MonoBehaviour
         stats = GetComponent<Stats>();
         propeller = GetComponent<Propeller>();
         rotations = GetComponent<Rotations>();
-        anim = GetComponentInChildren<Animator>();
     }
 
     void Start()
@@ -50,20 +48,16 @@ public class Character : MonoBehaviour
     {
         if (propeller != null)
         {
-            bool on = Focused && !Driving && !Interacting && !(stats != null && stats.Dead);
-            if (propeller.enabled != on)
-            {
-                propeller.enabled = on;
-            }
+            propeller.enabled = Focused && !Driving && !Interacting && !stats.Dead;
         }
     }
 
-    //One member in focus: taking it clears the others (a dead one is not in GameManager.Players to be cleared)
+    //One member in focus: taking it clears the others (CharactersInOrder keeps the dead, unlike GameManager.Players)
     public void ChangeFocus(bool focus)
     {
         if (focus)
         {
-            foreach (Character c in FindObjectsOfType<Character>())
+            foreach (Character c in GameManager.instance.CharactersInOrder)
             {
                 c.Focused = false;
             }
@@ -118,10 +112,7 @@ public class Character : MonoBehaviour
 
     public void ChangeZoom(float zoom)
     {
-        if (Focused)
-        {
-            Camera.main.GetComponent<CameraFollow>().Zoom = zoom;
-        }
+        Camera.main.GetComponent<CameraFollow>().Zoom = zoom;
     }
 
     //Basketball minigame: the ball follows the hand until the shot
@@ -134,10 +125,6 @@ public class Character : MonoBehaviour
             ball.Hand = transform;
             ball.Track = true;
         }
-        if (anim != null)
-        {
-            anim.SetBool("Basket", true);
-        }
     }
 
     public void BasketStartShoting(bool success)
@@ -146,14 +133,6 @@ public class Character : MonoBehaviour
         {
             ball.Succes = success;
             ball.Track = false;
-            if (ball.anim != null)
-            {
-                ball.anim.SetTrigger(success ? "Success" : "Fail");
-            }
-        }
-        if (anim != null)
-        {
-            anim.SetTrigger("Shoot");
         }
     }
 
@@ -162,10 +141,6 @@ public class Character : MonoBehaviour
         if (ball != null)
         {
             ball.Track = false;
-        }
-        if (anim != null)
-        {
-            anim.SetBool("Basket", false);
         }
     }
 

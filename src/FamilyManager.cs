@@ -20,26 +20,14 @@ public class FamilyManager : MonoBehaviour
     #endregion
 
     public List<Home> Houses = new List<Home>();
-    public List<Home> OwnedHouses = new List<Home>();
-    public int IncreaseEvery = 5;//game minutes together at home for +1
-    public int DecreaseEvery = 35;//game minutes apart for -1
+    public List<Home> OwnedHouses = new List<Home>();//The scene sets the home the family starts in
+    const int IncreaseEvery = 5;//game minutes together at home for +1
+    const int DecreaseEvery = 35;//game minutes apart for -1
     int together, apart;
 
     void Start()
     {
         TimeManager.instance.TimedObjs.Add(gameObject);
-        Invoke("LoadOwned", 0.1f);//Homes add themselves in their Start
-    }
-
-    void LoadOwned()
-    {
-        foreach (Home h in Houses)
-        {
-            if (h.IsOwned && !OwnedHouses.Contains(h))
-            {
-                OwnedHouses.Add(h);
-            }
-        }
     }
 
     public void TimeStep()

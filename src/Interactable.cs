@@ -25,7 +25,6 @@ public class Interactable : MonoBehaviour
         }
         if (miniGame != null)
         {
-            miniGame.interactable = this;
             MinigamesManager.instance.Interactables.Add(this);
         }
     }

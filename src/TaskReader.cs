@@ -6,30 +6,26 @@ public class TaskReader : MonoBehaviour
     public Task task = new Task();
     public int StartTime = 9;//Hours 0..24
     public int EndTime = 17;
-    [HideInInspector] public bool dayoff;
     [HideInInspector] public bool failed;//Nobody came in the last task hours
-    [HideInInspector] public bool night;//Starts one day, ends the next
     [HideInInspector] public bool Attended;//Set by the Interactable of this task while a member is on it
-    int hour;
+    public bool night => StartTime > EndTime;//Starts one day, ends the next
+    public bool dayoff => TimeManager.instance.Weekday >= 5;//Weekends
 
     void Start()
     {
-        night = StartTime > EndTime;
         task.color = task.GetTaskColor(task.type);
         if (!TimeManager.instance.TimedObjs.Contains(gameObject))
         {
             TimeManager.instance.TimedObjs.Add(gameObject);
         }
-        hour = TimeManager.instance.hours;
-        dayoff = DayOff();
     }
 
+    //A new hour starts at minute 0
     public void TimeStep()
     {
-        if (hour != TimeManager.instance.hours)
+        if (TimeManager.instance.mins == 0)
         {
-            hour = TimeManager.instance.hours;
-            dayoff = DayOff();
+            int hour = TimeManager.instance.hours;
             if (hour == StartTime)
             {
                 failed = false;
@@ -44,11 +40,5 @@ public class TaskReader : MonoBehaviour
                 }
             }
         }
-    }
-
-    //Weekends (day 1 is a Monday, as TimeManager counts)
-    bool DayOff()
-    {
-        return (TimeManager.instance.days + 6) % 7 >= 5;
     }
 }

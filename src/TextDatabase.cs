@@ -19,10 +19,10 @@ public class TextDatabase : MonoBehaviour
     }
     #endregion
 
-    //Indexed by the scripts: 7-10 car caller, 11 fridge, 12-15 Message constants, 22 dead, 23 car wrecked, 35 no burst
+    //Indexed by the scripts: 7-10 car caller, 11 fridge, 12-15 Message constants, 22 dead, 23 car wrecked, 35 no burst; no script reads the others
     public string[] CharacterMessages =
     {
-        "Hi!", "What a day...", "I'm hungry.", "I'm tired.", "Time to work!", "Time for school!", "Where's the baby?",
+        "", "", "", "", "", "", "",
         "Someone is using the car.",                //7
         "There's no space for the car here.",       //8
         "The car is right here.",                   //9
@@ -32,11 +32,10 @@ public class TextDatabase : MonoBehaviour
         "We can only have one home, and someone is still in ours.", //13 Message.soloUna
         "We don't have enough money.",              //14 Message.noPlata
         "I don't have enough health to help.",      //15 Message.SinVida
-        "I love this family.", "I need a break.", "Let's go home.", "Space is so big...", "Nice ride!", "Careful!",
+        "", "", "", "", "", "",
         "I'm dead",                                 //22
         "The car is wrecked!",                      //23
-        "Ouch!", "I'm lost.", "Let's go shopping.", "I miss home.", "Work, work, work...", "Is it the weekend yet?",
-        "That was close!", "I need food.", "Let's play!", "Where is everybody?", "Good night.",
+        "", "", "", "", "", "", "", "", "", "", "",
         "The car is too damaged to burst!",         //35
     };
 

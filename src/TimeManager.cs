@@ -24,11 +24,12 @@ public class TimeManager : MonoBehaviour
 
     public List<GameObject> TimedObjs = new List<GameObject>();
     public Vector3 StartTime = new Vector3(1, 8, 0);//day, hour, minute
-    public float MinuteDuration = 1f;//game seconds per game minute
+    public const float MinuteDuration = 1f;//game seconds per game minute
     [HideInInspector] public int days, hours, mins;
     int speed = 1;
-    bool stopped;
     float timer;
+
+    public int Weekday => (days + 6) % 7;//0 Monday .. 6 Sunday: day 1 is a Monday
 
     void Start()
     {
@@ -70,18 +71,12 @@ public class TimeManager : MonoBehaviour
 
     void ShowTime()
     {
-        GameManager.instance.ChangeTimer(days, hours, mins, (days + 6) % 7);//day 1 is a Monday
+        GameManager.instance.ChangeTimer(days, hours, mins, Weekday);
     }
 
-    //0 pause, 1 normal, 2 double; -1 stops the clock for good (game over)
+    //0 pause, 1 normal, 2 double; -1 stops the clock (game over)
     public void ChangeGlobalSpeed(int value)
     {
-        if (stopped) return;
-        if (value < 0)
-        {
-            stopped = true;
-            value = 0;
-        }
-        speed = value;
+        speed = value < 0 ? 0 : value;
     }
 }

@@ -1,13 +1,32 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+//Propeller, SpaceShip and Revive read PropellerU[0..3] and SpaceSuitU[3]
 public class UpgradesManager : MonoBehaviour
 {
     public static UpgradesManager instance;
 
-    public List<Upgrade> PropellerU = new List<Upgrade>();
-    public List<Upgrade> SpaceSuitU = new List<Upgrade>();
-    public List<Upgrade> BabyCapsuleU = new List<Upgrade>();
+    public List<Upgrade> PropellerU = new List<Upgrade>
+    {
+        new Upgrade { Name = "Turbo Propeller", Description = "Twice the propeller force" },
+        new Upgrade { Name = "Power Burst", Description = "Bursts recharge twice as fast" },
+        new Upgrade { Name = "Boost Booster", Description = "Boost pickups last twice as long" },
+        new Upgrade { Name = "Armored Car", Description = "The car takes half the damage" },
+    };
+    public List<Upgrade> SpaceSuitU = new List<Upgrade>
+    {
+        new Upgrade { Name = "Suit Upgrade I", Description = "A better space suit" },
+        new Upgrade { Name = "Suit Upgrade II", Description = "A better space suit" },
+        new Upgrade { Name = "Suit Upgrade III", Description = "A better space suit" },
+        new Upgrade { Name = "Medic Suit", Description = "Reviving a family member costs half the health" },
+    };
+    public List<Upgrade> BabyCapsuleU = new List<Upgrade>
+    {
+        new Upgrade { Name = "Capsule Upgrade I", Description = "A better baby capsule" },
+        new Upgrade { Name = "Capsule Upgrade II", Description = "A better baby capsule" },
+        new Upgrade { Name = "Capsule Upgrade III", Description = "A better baby capsule" },
+        new Upgrade { Name = "Capsule Upgrade IV", Description = "A better baby capsule" },
+    };
 
     void Awake()
     {
@@ -18,25 +37,6 @@ public class UpgradesManager : MonoBehaviour
         else if (instance != this)
         {
             Destroy(gameObject);
-        }
-
-        //Propeller, SpaceShip and Revive read PropellerU[0..3] and SpaceSuitU[3]: the lists get their four upgrades if the scene left them empty
-        Fill(PropellerU, "Turbo Propeller", "Twice the propeller force", "Power Burst", "Bursts recharge twice as fast",
-            "Boost Booster", "Boost pickups last twice as long", "Armored Car", "The car takes half the damage");
-        Fill(SpaceSuitU, "Suit Upgrade I", "A better space suit", "Suit Upgrade II", "A better space suit",
-            "Suit Upgrade III", "A better space suit", "Medic Suit", "Reviving a family member costs half the health");
-        Fill(BabyCapsuleU, "Capsule Upgrade I", "A better baby capsule", "Capsule Upgrade II", "A better baby capsule",
-            "Capsule Upgrade III", "A better baby capsule", "Capsule Upgrade IV", "A better baby capsule");
-    }
-
-    void Fill(List<Upgrade> list, params string[] info)
-    {
-        if (list.Count == 0)
-        {
-            for (int i = 0; i < info.Length; i += 2)
-            {
-                list.Add(new Upgrade { Name = info[i], Description = info[i + 1] });
-            }
         }
     }
 

@@ -13,7 +13,7 @@ public class Play
     // A fresh save folder each time; `start` presses a key on the loading screen and waits for play.
     public Play(bool random = false, bool start = true, bool keepSaves = false)
     {
-        string folder = Path.Combine(Path.GetTempPath(), "SpaceFamilyTests");
+        string folder = Path.Combine(Path.GetTempPath(), "SpaceFamilyTests" + System.Environment.ProcessId);
         if (!keepSaves && Directory.Exists(folder)) Directory.Delete(folder, true);
         Application.persistentDataPath = folder;
         Host = new Host(random);

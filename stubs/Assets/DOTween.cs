@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum Ease { Unset, Linear, InQuad, OutQuad, InOutQuad, OutBack }
+    public enum Ease { Unset, OutQuad, OutBack }
 
     public class Tweener : MonoBehaviour
     {
@@ -22,14 +22,9 @@ namespace DG.Tweening
 
         public Tweener SetEase(Ease e) { ease = e == Ease.Unset ? Ease.OutQuad : e; return this; }
 
-        float Eval(float k) => ease switch
-        {
-            Ease.Linear => k,
-            Ease.InQuad => k * k,
-            Ease.InOutQuad => k < 0.5f ? 2 * k * k : 1 - (2 - 2 * k) * (2 - 2 * k) / 2,
-            Ease.OutBack => 1 + 2.70158f * (k - 1) * (k - 1) * (k - 1) + 1.70158f * (k - 1) * (k - 1),
-            _ => 1 - (1 - k) * (1 - k),
-        };
+        float Eval(float k) => ease == Ease.OutBack
+            ? 1 + 2.70158f * (k - 1) * (k - 1) * (k - 1) + 1.70158f * (k - 1) * (k - 1)
+            : 1 - (1 - k) * (1 - k); // OutQuad
 
         void Update()
         {

@@ -22,21 +22,16 @@ namespace FMOD.Studio
             public string Path;
             public PLAYBACK_STATE Playback = PLAYBACK_STATE.STOPPED;
             public Dictionary<string, float> Parameters = new Dictionary<string, float>();
-            public ATTRIBUTES_3D Attributes;
         }
         internal static readonly List<State> All = new List<State>();
         internal State s;
-
-        // Host-visible: the event path and parameters (null when invalid).
-        public string Path => s?.Path;
-        public IReadOnlyDictionary<string, float> Parameters => s?.Parameters;
 
         public bool isValid() => s != null;
         RESULT Do(System.Action<State> a) { if (s == null) return RESULT.ERR_INVALID_HANDLE; a(s); return RESULT.OK; }
         public RESULT start() => Do(x => x.Playback = PLAYBACK_STATE.PLAYING);
         public RESULT stop(STOP_MODE mode) => Do(x => x.Playback = PLAYBACK_STATE.STOPPED);
         public RESULT setParameterByName(string name, float value, bool ignoreseekspeed = false) => Do(x => x.Parameters[name] = value);
-        public RESULT set3DAttributes(ATTRIBUTES_3D attributes) => Do(x => x.Attributes = attributes);
+        public RESULT set3DAttributes(ATTRIBUTES_3D attributes) => Do(x => { }); // no listener: the position is not kept
         public RESULT getPlaybackState(out PLAYBACK_STATE state)
         {
             state = s?.Playback ?? PLAYBACK_STATE.STOPPED;
@@ -90,17 +85,16 @@ namespace FMODUnity
             return new Bus { s = s };
         }
 
-        // Sets the instance's 3D position once (there is no listener to follow it).
-        public static void AttachInstanceToGameObject(EventInstance instance, Transform transform, Rigidbody rigidBody) =>
-            instance.set3DAttributes(RuntimeUtils.To3DAttributes(transform, rigidBody));
+        // No listener: there is nothing to follow.
+        public static void AttachInstanceToGameObject(EventInstance instance, Transform transform, Rigidbody rigidBody) { }
+
+        // Engine.Reset: buses and event instances of the last scene are gone.
+        internal static void Reset() { buses.Clear(); EventInstance.All.Clear(); }
     }
 
     public static class RuntimeUtils
     {
         static VECTOR V(Vector3 v) => new VECTOR { x = v.x, y = v.y, z = v.z };
-
-        public static ATTRIBUTES_3D To3DAttributes(Vector3 pos) =>
-            new ATTRIBUTES_3D { position = V(pos), forward = V(Vector3.forward), up = V(Vector3.up) };
 
         public static ATTRIBUTES_3D To3DAttributes(Transform transform, Rigidbody rigidbody = null) =>
             new ATTRIBUTES_3D { position = V(transform.position), forward = V(transform.forward), up = V(transform.up),

@@ -95,6 +95,7 @@ namespace UnityEngine
             Screen.SetResolution(1920, 1080, true);
             QualitySettings.SetQualityLevel(2);
             UnityEngine.SceneManagement.SceneManager.RequestedScene = -1;
+            FMODUnity.RuntimeManager.Reset();
         }
 
         static void Starts()
@@ -304,7 +305,6 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float deltaTime { get; internal set; } = Engine.FrameTime;
         public static float fixedDeltaTime => 0.02f;
-        public static float time => (float)Engine.time;
     }
 
     public enum KeyCode { Return, LeftControl, F1, F2, F3 }

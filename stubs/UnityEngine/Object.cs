@@ -23,7 +23,6 @@ namespace UnityEngine
         public override int GetHashCode() => id;
 
         public static void Destroy(Object o, float t = 0) { if (!Dead(o)) Engine.doomed.Add((o, Engine.time + t)); }
-        public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             Engine.Clone(original, t => { t.position = position; t.rotation = rotation; });
         // Components of type T on live, active objects.
@@ -40,7 +39,6 @@ namespace UnityEngine
         public Transform transform { get; internal set; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -81,8 +79,6 @@ namespace UnityEngine
 
         // Calls the method on every MonoBehaviour of the object that has it (private too).
         public void SendMessage(string methodName) => Engine.Message(this, methodName, null);
-        public void SendMessage(string methodName, object value) => Engine.Message(this, methodName, new[] { value });
-        public void SendMessage(string methodName, SendMessageOptions options) => Engine.Message(this, methodName, null);
 
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objs.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
@@ -96,7 +92,6 @@ namespace UnityEngine
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public bool CompareTag(string t) => gameObject.tag == t;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
@@ -118,7 +113,6 @@ namespace UnityEngine
     }
 
     public enum Space { World, Self }
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class Transform : Component
     {

@@ -13,7 +13,7 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public float mass = 1, drag, angularDrag = 0.05f;
+        public float mass = 1, drag;
         public Vector3 velocity, angularVelocity, centerOfMass;
         public RigidbodyConstraints constraints;
         [SerializeField] bool kinematic;
@@ -48,7 +48,6 @@ namespace UnityEngine
         {
             if (kinematic) { dv = Vector3.zero; return; }
             velocity = (velocity + dv) / (1 + drag * dt);
-            angularVelocity /= 1 + angularDrag * dt;
             dv = Vector3.zero;
             if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) velocity.x = 0;
             if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0;
@@ -77,11 +76,10 @@ namespace UnityEngine
     {
         public Vector3 size = Vector3.one;
         internal Vector3 Half { get { Vector3 s = Vector3.Scale(size, transform.lossyScale); return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) / 2; } }
-        internal override Vector3 Closest(Vector3 p)
-        {
-            Vector3 c = C, h = Half;
-            return new Vector3(Mathf.Clamp(p.x, c.x - h.x, c.x + h.x), Mathf.Clamp(p.y, c.y - h.y, c.y + h.y), Mathf.Clamp(p.z, c.z - h.z, c.z + h.z));
-        }
+        internal override Vector3 Closest(Vector3 p) => Clamp(p, C, Half);
+        // The point of the axis-aligned box (centre c, half extents h) nearest to p.
+        internal static Vector3 Clamp(Vector3 p, Vector3 c, Vector3 h) =>
+            new Vector3(Mathf.Clamp(p.x, c.x - h.x, c.x + h.x), Mathf.Clamp(p.y, c.y - h.y, c.y + h.y), Mathf.Clamp(p.z, c.z - h.z, c.z + h.z));
     }
 
     public class SphereCollider : Collider
@@ -100,8 +98,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject; // the other's Rigidbody object, or its collider's
-        public Rigidbody rigidbody;
-        public Collider collider;
         public ContactPoint[] contacts;
     }
 
@@ -121,8 +117,7 @@ namespace UnityEngine
         // The enabled colliders (triggers too) of active objects on layerMask that meet the axis-aligned box.
         public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask)
         {
-            Vector3 h = halfExtents;
-            Func<Vector3, Vector3> clamp = p => new Vector3(Mathf.Clamp(p.x, center.x - h.x, center.x + h.x), Mathf.Clamp(p.y, center.y - h.y, center.y + h.y), Mathf.Clamp(p.z, center.z - h.z, center.z + h.z));
+            Vector3 clamp(Vector3 p) => BoxCollider.Clamp(p, center, halfExtents);
             return Engine.comps.OfType<Collider>().Where(c => c.enabled && c.gameObject.activeInHierarchy && (layerMask & 1 << c.gameObject.layer) != 0
                 && (c.Holds(clamp(c.C)) || clamp(c.Closest(center)) == c.Closest(center))).ToArray();
         }
@@ -160,7 +155,7 @@ namespace UnityEngine
         static Collision Hit(Collider c, ContactPoint point)
         {
             Rigidbody r = c.attachedRigidbody;
-            return new Collision { gameObject = r != null ? r.gameObject : c.gameObject, rigidbody = r, collider = c, contacts = new[] { point } };
+            return new Collision { gameObject = r != null ? r.gameObject : c.gameObject, contacts = new[] { point } };
         }
 
         // To each collider's object and its Rigidbody's object, with the other collider (or the collision with it).

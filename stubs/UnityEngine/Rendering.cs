@@ -48,7 +48,6 @@ namespace UnityEngine
         public Material() { }
         public Material(Material source) { name = source.name; vectors = new Dictionary<string, Vector4>(source.vectors); }
         public void SetVector(string name, Vector4 value) => vectors[name] = value;
-        public Vector4 GetVector(string name) => vectors.TryGetValue(name, out Vector4 v) ? v : default;
     }
 
     public class Renderer : Behaviour
@@ -78,11 +77,7 @@ namespace UnityEngine
         public struct MainModule
         {
             internal ParticleSystem ps;
-            public MinMaxCurve startSize
-            {
-                get => new MinMaxCurve { constantMin = ps.sizeMin, constantMax = ps.sizeMax };
-                set { ps.sizeMin = value.constantMin; ps.sizeMax = value.constantMax; }
-            }
+            public MinMaxCurve startSize => new MinMaxCurve { constantMin = ps.sizeMin, constantMax = ps.sizeMax };
             public float startSizeMultiplier { get => ps.sizeMultiplier; set => ps.sizeMultiplier = value; }
         }
 
@@ -96,8 +91,6 @@ namespace UnityEngine
         public bool GetBool(string name) => p.TryGetValue(name, out object v) && v is bool b && b;
         public void SetTrigger(string name) => p[name] = true;
         public void SetFloat(string name, float value) => p[name] = value;
-        public float GetFloat(string name) => p.TryGetValue(name, out object v) && v is float f ? f : 0;
         public void SetInteger(string name, int value) => p[name] = value;
-        public int GetInteger(string name) => p.TryGetValue(name, out object v) && v is int i ? i : 0;
     }
 }
