@@ -139,7 +139,10 @@ public class FamilyTests
     public void CallingTheCarOpensAPortalByTheMemberOrSaysWhyNot()
     {
         var p = new Play();
-        p.Do("axis Horizontal -1", "wait 3", "axis Horizontal 0", "wait 1");
+        var rocks = new[] { new Vector3(-2, 0, 0), new Vector3(2, 0, 0), new Vector3(0, 2, 0), new Vector3(0, -2, 0) };
+        foreach (var r in rocks) Scene.Obj("Rock", null, Dad.transform.position.x + r.x, Dad.transform.position.y + r.y).AddComponent<BoxCollider>();
+        Assert.Contains("There's no space for the car here.", p.Do("press CarCaller", "wait 0.5"));
+        p.Do("axis Horizontal -1", "wait 3", "axis Horizontal 0", "wait 3");
         string s = p.Do("press CarCaller", "wait 0.5");
         Assert.Contains("Portal(Clone)", s);
         s = p.Do("wait 3");
