@@ -84,8 +84,8 @@ public static partial class Scene
         {
             int number = i;
             var b = Btn(Hud, "PjBTN" + (i + 1), () => Game.ChangeDirectFocus(number)).gameObject.AddComponent<PjBTN>();
-            b.BtnIMG = Picture(b.gameObject, "Button");
-            b.IconImage = Picture(b.gameObject, "Icon");
+            b.BtnIMG = b.GetComponent<Image>();
+            b.IconImage = Picture(b.gameObject, b.name + "Icon");
             b.SelectedColor = Color.yellow;
             b.NonSelectedColor = Color.gray;
             Game.PjsBtn.Add(b);
