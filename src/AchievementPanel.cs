@@ -6,14 +6,25 @@ public class AchievementPanel : MonoBehaviour
 {
     public GameObject Panel;
     public Text List;
-    public bool Showing => Panel.activeSelf;
+    public bool Showing
+    {
+        get { return Panel.activeSelf; }
+    }
 
     public void Show()
     {
         string text = "";
         foreach (Achievement a in AchievementsDatabase.instance.AchievementsData)
         {
-            text += (AchievementsDatabase.instance.CheckIfInList(a) ? "[x] " : "[ ] ") + a.Name + " - " + a.Description + " ($" + a.Reward + ")\n";
+            if (AchievementsDatabase.instance.CheckIfInList(a))
+            {
+                text += "[x] ";
+            }
+            else
+            {
+                text += "[ ] ";
+            }
+            text += a.Name + " - " + a.Description + " ($" + a.Reward + ")\n";
         }
         List.text = text;
         Panel.SetActive(true);

@@ -15,7 +15,11 @@ public class ActionIndicator : MonoBehaviour
     {
         Title.text = title;
         Description.text = description;
-        Price.text = price > 0 ? "$" + price : "";
+        Price.text = "";
+        if (price > 0)
+        {
+            Price.text = "$" + price;
+        }
         Button.text = button;
     }
 

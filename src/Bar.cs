@@ -13,9 +13,19 @@ public class Bar : MonoBehaviour
 
     public void ChangeBar(float value, float max)
     {
-        float fill = max > 0 ? value / max : 0;
-        if (fill < 0) fill = 0;
-        if (fill > 1) fill = 1;
+        float fill = 0;
+        if (max > 0)
+        {
+            fill = value / max;
+        }
+        if (fill < 0)
+        {
+            fill = 0;
+        }
+        if (fill > 1)
+        {
+            fill = 1;
+        }
         Fill.transform.localScale = new Vector3(fill, 1, 1);
     }
 }

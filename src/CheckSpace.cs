@@ -13,7 +13,10 @@ public class CheckSpace : MonoBehaviour
         BoxCollider box = GetComponent<BoxCollider>();
         foreach (Collider col in Physics.OverlapBox(transform.position, box.size / 2, Quaternion.identity, GameManager.instance.layerMask))
         {
-            if (!col.isTrigger) return false;
+            if (!col.isTrigger)
+            {
+                return false;
+            }
         }
         return true;
     }

@@ -35,7 +35,10 @@ public class FamilyManager : MonoBehaviour
         bool inside = false;
         foreach (Home h in OwnedHouses)
         {
-            if (h.FamilyInside) inside = true;
+            if (h.FamilyInside)
+            {
+                inside = true;
+            }
         }
         if (inside)
         {
@@ -64,7 +67,10 @@ public class FamilyManager : MonoBehaviour
     {
         foreach (Home h in OwnedHouses)
         {
-            if (h.CharactersInside.Count > 0 || h.BabyInside) return false;
+            if (h.CharactersInside.Count > 0 || h.BabyInside)
+            {
+                return false;
+            }
         }
         return true;
     }

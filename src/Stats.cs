@@ -46,9 +46,15 @@ public class Stats : MonoBehaviour
 
     public void ChangeHealth(int value)
     {
-        if (Dead) return;
+        if (Dead)
+        {
+            return;
+        }
         health += value;
-        if (health > 100) health = 100;
+        if (health > 100)
+        {
+            health = 100;
+        }
         if (health <= 0)
         {
             health = 0;
@@ -60,7 +66,10 @@ public class Stats : MonoBehaviour
     //Stops the member; another one can revive it with the Revive script
     public void Death()
     {
-        if (Dead) return;
+        if (Dead)
+        {
+            return;
+        }
         Dead = true;
         health = 0;
         if (character != null)

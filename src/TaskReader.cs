@@ -8,8 +8,14 @@ public class TaskReader : MonoBehaviour
     public int EndTime = 17;
     [HideInInspector] public bool failed;//Nobody came in the last task hours
     [HideInInspector] public bool Attended;//Set by the Interactable of this task while a member is on it
-    public bool night => StartTime > EndTime;//Starts one day, ends the next
-    public bool dayoff => TimeManager.instance.Weekday >= 5;//Weekends
+    public bool night//Starts one day, ends the next
+    {
+        get { return StartTime > EndTime; }
+    }
+    public bool dayoff//Weekends
+    {
+        get { return TimeManager.instance.Weekday >= 5; }
+    }
 
     void Start()
     {

@@ -29,7 +29,10 @@ public class TimeManager : MonoBehaviour
     int speed = 1;
     float timer;
 
-    public int Weekday => (days + 6) % 7;//0 Monday .. 6 Sunday: day 1 is a Monday
+    public int Weekday//0 Monday .. 6 Sunday: day 1 is a Monday
+    {
+        get { return (days + 6) % 7; }
+    }
 
     void Start()
     {
@@ -77,6 +80,10 @@ public class TimeManager : MonoBehaviour
     //0 pause, 1 normal, 2 double; -1 stops the clock (game over)
     public void ChangeGlobalSpeed(int value)
     {
-        speed = value < 0 ? 0 : value;
+        speed = value;
+        if (value < 0)
+        {
+            speed = 0;
+        }
     }
 }

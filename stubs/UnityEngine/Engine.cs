@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop, driven by the host (see HOSTAPI.md): scene loading with deferred Awake,
+// Stand-in for Unity's player loop, driven by the host (example/Program.cs): scene loading with deferred Awake,
 // one frame per Step(), Instantiate, Destroy at the end of the frame, messages by reflection. Also Time, Input, Debug.
 using System;
 using System.Collections;
