@@ -127,12 +127,14 @@ public class Character : MonoBehaviour
         }
     }
 
+    //The shot: the ball flies into the net, which answers a good shot and a miss
     public void BasketStartShoting(bool success)
     {
         if (ball != null)
         {
             ball.Succes = success;
             ball.Track = false;
+            ball.transform.position = FindObjectOfType<BasketballNet>().transform.position;
         }
     }
 

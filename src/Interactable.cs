@@ -58,6 +58,7 @@ public class Interactable : MonoBehaviour
             if (group.Home)
             {
                 character.stats.hunger -= Food;
+                GameManager.instance.status.UpdateBars();
                 if (character.stats.hunger <= 0f)
                 {
                     character.stats.hunger = 0f;

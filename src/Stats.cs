@@ -30,6 +30,7 @@ public class Stats : MonoBehaviour
         if (!Dead && hunger < 100)
         {
             hunger += HungerRate;
+            GameManager.instance.status.UpdateBars();
         }
     }
 

@@ -25,6 +25,7 @@ namespace UnityEngine
         public static void Destroy(Object o, float t = 0) { if (!Dead(o)) Engine.doomed.Add((o, Engine.time + t)); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             Engine.Clone(original, t => { t.position = position; t.rotation = rotation; });
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         // Components of type T on live, active objects.
         public static T[] FindObjectsOfType<T>() where T : Object =>
             Engine.comps.OfType<T>().Where(c => !c.destroyed && ((Component)(Object)c).gameObject.activeInHierarchy).ToArray();
