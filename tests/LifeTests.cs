@@ -308,4 +308,26 @@ public class LifeTests
             .Select(l => ((l.transform.position.x - x0) / hour, l.rectTransform.sizeDelta.x / hour, l.color)).ToList();
         Assert.Equal(new[] { (9f, 8f, Color.blue), (0f, 6f, Color.blue), (22f, 2f, Color.blue), (8f, 7f, Color.red) }, lines);
     }
+
+    [Fact]
+    public void ABasketballShotGoodOrMissedFliesIntoTheNetAndBackToTheHand()
+    {
+        var p = new Play();
+        // Dad takes the lab, so Mom gets the court
+        p.Do(Fly(-1, 1, 2));
+        p.Do("press Action", "wait 1", "press F2");
+        p.Do(Fly(-1, 1, 2.5));
+        Assert.Contains("body Ball at (-15.0, 6.0)", p.Do("press Action", "wait 1.5"));
+        var skill = Play.Find<SkillCheck>("Basketball");
+        var net = Play.Find<Animator>("BasketballNet");
+
+        Until(p, () => Math.Abs(skill.pointerValue - skill.SuccesValue) > skill.succesThreshold + 5);
+        Assert.Contains("body Ball at (-15.0, 10.0)", p.Do("press Click", "wait 0.1"));
+        Assert.False(net.GetBool("Net"));
+        Assert.Contains("body Ball at (-15.0, 6.0)", p.Do("wait 3"));
+
+        Until(p, () => Math.Abs(skill.pointerValue - skill.SuccesValue) < skill.succesThreshold);
+        Assert.Contains("body Ball at (-15.0, 10.0)", p.Do("press Click", "wait 0.1"));
+        Assert.True(net.GetBool("Net"));
+    }
 }
