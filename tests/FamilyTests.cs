@@ -215,7 +215,7 @@ public class FamilyTests
         Assert.Contains("GameOverPanel", Line(s, "shown"));
         Assert.Contains("TimeOver: (You lasted 1 day in space)", s);
         Assert.Contains("MoneySpent: Money Spent = 0", s);
-        Assert.Contains("Profile: Profile: ", s);
+        Assert.Contains("Profile: Profile: Homebody", s);          // the family spent its time at home
         p.Do("press Action");
         Assert.Contains("Loading scene 0", p.Output.ToString());
         Assert.False(p.Host.Running);

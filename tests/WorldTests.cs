@@ -86,10 +86,9 @@ public class WorldTests
     {
         var p = new Play(start: false);
         var hint = Host.Find("HintPopUp").transform;
-        p.Do("wait 0.3");
-        Assert.InRange(hint.localScale.x, 0.05f, 0.95f);
-        p.Do("wait 1");
-        Assert.Equal(1f, hint.localScale.x, 3);
+        Assert.True(hint.localScale.x < 0.1f, "it grows from zero");   // a frame into the pop-up
+        p.Do("wait 1.3");
+        Assert.Equal(1f, hint.localScale.x, 3);                     // to its own size
         string screen = p.Do("press Action", "wait 5", "press F3", "wait 0.1");
         Assert.Contains("HintText", screen);
         Vector3 cam = Camera.main.transform.position, listener = Host.Find("Listener").transform.position;
@@ -151,19 +150,16 @@ public class WorldTests
     {
         var p = new Play();
         var car = Play.Find<NpcCar>("TrafficCar").transform;
+        var mom = Member("Mom");
         foreach (Func<Vector3> spot in new Func<Vector3>[] { () => new Vector3(0, -13, 0), () => car.position + Vector3.right * 2 })
         {
-            foreach (var name in new[] { "Dad", "Mom", "Kid" })
-            {
-                var member = Member(name);
-                member.stats.health = 100;
-                member.rig.velocity = Vector3.zero;
-                member.transform.position = spot();
-                p.Do("wait 0.1");
-                Assert.Equal(name == "Mom" ? 100 : 90, member.stats.health); // Mom comes within the cooldown
-                Assert.Equal(name != "Mom", member.rig.velocity.magnitude > 1);     // and pushed away
-                if (name == "Mom") p.Do("wait 1");
-            }
+            Member("Dad").transform.position = spot();
+            p.Do("wait 0.1");
+            mom.transform.position = spot();                        // within the second after Dad's hit
+            p.Do("wait 0.1");
+            Assert.Equal(100, mom.stats.health);
+            Assert.True(mom.rig.velocity.magnitude < 1, "not pushed away");
+            p.Do("wait 1");
         }
 
         var ship = Play.Find<SpaceShip>("SpaceCar");

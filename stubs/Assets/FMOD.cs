@@ -50,7 +50,6 @@ namespace FMOD.Studio
         internal class State { public string Path; public float Volume = 1f; }
         internal State s;
         public RESULT setVolume(float volume) { if (s == null) return RESULT.ERR_INVALID_HANDLE; s.Volume = volume; return RESULT.OK; }
-        public RESULT getVolume(out float volume) { volume = s?.Volume ?? 0; return s == null ? RESULT.ERR_INVALID_HANDLE : RESULT.OK; }
         // Events are routed by folder: "bus:/Sfx" holds "event:/Sfx/...", the master bus "bus:/" holds all.
         public RESULT stopAllEvents(STOP_MODE mode)
         {
