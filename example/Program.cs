@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -38,7 +39,11 @@ public class Host
                 Input.SetMouseButton(int.Parse(w[1]), w[2] == "down");
                 Engine.Step();
                 break;
-            case "click": Find(w[1]).GetComponent<Button>().onClick.Invoke(); Engine.Step(); break;
+            case "click":
+                var clicked = Find(w[1]);
+                if (!Disabled(clicked)) clicked.GetComponent<Button>().onClick.Invoke();
+                Engine.Step();
+                break;
             case "hover":
                 foreach (var h in Find(w[1]).GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(new PointerEventData(EventSystem.current));
                 Engine.Step();
@@ -70,7 +75,12 @@ public class Host
     // The active object of that name (a button, a panel).
     public static GameObject Find(string name) => Engine.Objects.Last(o => o.name == name && o.activeInHierarchy);
 
-    // What a player would see: every shown panel, every active Text, coloured images, bars, bodies and camera.
+    // A control (the button or one it belongs to, as a dropdown's choice) that a script disabled: it doesn't answer a click.
+    static bool Disabled(GameObject go) =>
+        go.GetComponents<Selectable>().Any(s => !s.enabled) || go.transform.parent != null && Disabled(go.transform.parent.gameObject);
+
+    // What a player would see: every shown panel, every active Text, coloured images, bars, markers, bodies, lights,
+    // hidden map icons, camera and listener.
     public static string Screen()
     {
         var sb = new StringBuilder("--- screen ---\n");
@@ -85,14 +95,20 @@ public class Host
                 sb.AppendLine("  " + go.name + " colour " + Colour(image.color));
             if (image != null && image.sprite != null)
                 sb.AppendLine("  " + go.name + " shows " + image.sprite.name);
+            if (go.GetComponent<RawImage>() is RawImage raw && raw.texture != null)
+                sb.AppendLine("  " + go.name + " shows " + raw.texture.name);
+            if (go.GetComponent<Tweener>() != null) // popping in
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0} scale {1:0.00}", go.name, go.transform.localScale.x));
+            if (go.GetComponent<CanvasGroup>() is CanvasGroup g && g.alpha < 1)
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0} alpha {1:0.00}", go.name, g.alpha));
             if (go.GetComponent<Dropdown>() is Dropdown d && d.options.Count > 0)
                 sb.AppendLine("  " + go.name + ": " + d.options[d.value]);
             if (go.GetComponent<Toggle>() is Toggle t)
                 sb.AppendLine("  " + go.name + (t.isOn ? " on" : " off"));
             if (go.GetComponent<Slider>() is Slider sl)
                 sb.AppendLine("  " + go.name + " " + sl.value.ToString(CultureInfo.InvariantCulture));
-            if (go.transform.childCount == 0 && go.GetComponents<Component>().Length == 1 && go.transform.localPosition != Vector3.zero) // a marker: where it stands
-                sb.AppendLine("  " + go.name + " at " + Position(go.transform.localPosition));
+            if (go.transform.childCount == 0 && (go.GetComponents<Component>().Length == 1 || go.GetComponent<TimingObj>() != null)) // a marker: where it stands, where it points if turned
+                sb.AppendLine("  " + go.name + " at " + Position(go.transform.position) + (go.transform.up != Vector3.up ? " points " + Position(go.transform.up) : ""));
             if (bar != null)
                 sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "  {0} {1:0.00}", go.name, bar.Fill.transform.localScale.x));
         }
@@ -101,7 +117,12 @@ public class Host
                 sb.AppendLine("  " + text.name + ": " + text.text.Replace("\n", " | "));
         foreach (var rig in Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Rigidbody>()).Where(r => r != null))
             sb.AppendLine("  body " + rig.name + " at " + Position(rig.transform.position) + (rig.isKinematic ? " (held)" : ""));
+        foreach (var lights in Engine.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<BurstLights>()).Where(l => l != null))
+            sb.AppendLine("  " + lights.transform.parent.name + " lights " + string.Join(", ", lights.Lights.Select(l => l.GetComponent<Renderer>().material.name)));
+        sb.AppendLine("  map icons hidden: " + string.Join(", ", Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<bl_MiniMapItem>() is bl_MiniMapItem m && !m.IconShown).Select(o => o.name)));
         if (Camera.main != null) sb.AppendLine("  camera at " + Position(Camera.main.transform.position) + string.Format(CultureInfo.InvariantCulture, " z {0:0.0}", Camera.main.transform.position.z));
+        foreach (var listener in Engine.Objects.Where(o => o.activeInHierarchy && o.GetComponent<MoveListener>() != null))
+            sb.AppendLine("  sound listener at " + Position(listener.transform.position));
         return sb.ToString();
     }
 

@@ -46,8 +46,9 @@ public static partial class Scene
         // The settings start first: they stop the last scene's sounds before the game's music starts
         var settings = Obj("SettingsMenu", Canvas);
         settings.AddComponent<settingsMenu>();
-        // The task indicator too: GameManager.Start already asks it to show
-        var task = Obj("TaskIndicator", Canvas);
+        // The task indicator too: GameManager.Start already asks it to show. It fills the overlay canvas, so it
+        // stands at the screen's centre, where the camera holds the member in focus: its arrow aims from there
+        var task = Obj("TaskIndicator", Canvas, Screen.width / 2f, Screen.height / 2f);
         task.AddComponent<Animator>();
         var taskIndicator = task.AddComponent<TaskIndicator>();
         Game = Canvas.AddComponent<GameManager>();
@@ -88,17 +89,19 @@ public static partial class Scene
             b.IconImage = Picture(b.gameObject, b.name + "Icon");
             b.SelectedColor = Color.yellow;
             b.NonSelectedColor = Color.gray;
+            b.BtnIMG.color = b.IconImage.color = i == 0 ? b.SelectedColor : b.NonSelectedColor; // the first member starts in focus
             Game.PjsBtn.Add(b);
         }
 
-        // Status panel: bars health, hunger, work, family, baby's hunger, happiness
+        // Status panel: the bars in the order StatusPanel fills them; it fills no baby's hunger in the panel (Bars[4])
         var status = Obj("Status", Hud).AddComponent<StatusPanel>();
         status.Panel = Obj("StatusPanel", status.gameObject);
-        string[] bars = { "Health", "Hunger", "Work", "Family", "BabyHunger", "Happiness" };
-        foreach (var b in bars)
+        string[] bars = { "Health", "Hunger", "Work", "Family", null, "Happiness" };
+        string[] miniBars = { "Health", "Work", "Hunger", "Family", "BabyHunger", "Happiness" };
+        for (int i = 0; i < 6; i++)
         {
-            status.Bars.Add(Bar(status.Panel, b + "Bar"));
-            status.MiniBars.Add(Bar(status.gameObject, b + "MiniBar"));
+            status.Bars.Add(bars[i] == null ? null : Bar(status.Panel, bars[i] + "Bar"));
+            status.MiniBars.Add(Bar(status.gameObject, miniBars[i] + "MiniBar"));
         }
         status.Name = Label(status.Panel, "Name", "Name");
         status.ActualName = Label(status.gameObject, "FocusedName");
@@ -113,7 +116,7 @@ public static partial class Scene
         Game.taskIndicator.timeRange = Label(Game.taskIndicator.panel, "TaskHours");
         Game.taskIndicator.Icon = Picture(Game.taskIndicator.panel, "TaskIcon");
         Game.taskIndicator.Arrow = Obj("Arrow", Game.taskIndicator.panel).transform;
-        Game.taskIndicator.Pointer = Obj("Pointer", Game.taskIndicator.panel).transform;
+        Game.taskIndicator.Pointer = Obj("Pointer", Game.taskIndicator.Arrow.gameObject).transform; // turned to lie on the screen along the arrow
 
         // Action indicator
         Game.actionIndicatorHUD = Obj("ActionIndicator", Canvas);
@@ -264,9 +267,9 @@ public static partial class Scene
         engine.AddComponent<TrailRenderer>();
         var boostFx = Obj("BoostFx", model, tag: "Boost");
         boostFx.AddComponent<ParticleSystem>();
-        Seat(model, "DriverSeat", Character.Type.Adult, true);
-        Seat(model, "AdultSeat", Character.Type.Adult, false);
-        Seat(model, "KidSeat", Character.Type.Kid, false);
+        Seat(model, "DriverSeat", Character.Type.Adult, true, 0.5f, 0);
+        Seat(model, "AdultSeat", Character.Type.Adult, false, -0.5f, 1);
+        Seat(model, "KidSeat", Character.Type.Kid, false, -0.5f, -1);
         var spawn = Obj("Model", Ship).AddComponent<SpawnObject>();
         spawn.prefab = new[] { model };
         spawn.FromOtherScript = true;
@@ -296,9 +299,11 @@ public static partial class Scene
         return c;
     }
 
-    static void Seat(GameObject model, string name, Character.Type type, bool driver)
+    // up and forward in the car: it faces along x, so both show on the screen's plane
+    static void Seat(GameObject model, string name, Character.Type type, bool driver, float up, float forward)
     {
         var seat = Obj(name, model).AddComponent<SpawnInCar>();
+        seat.transform.localPosition = new Vector3(0, up, forward);
         seat.type = type;
         seat.driver = driver;
     }

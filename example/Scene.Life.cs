@@ -14,17 +14,9 @@ public static partial class Scene
         OwnedHome.ForSaleSign.SetActive(false);
         Kitchen(OwnedHome, "Kitchen", -2, -8, 2);
 
-        // A home for sale to the left of the family's
-        var sale = Obj("HomeForSale", null, -14, -6);
-        sale.AddComponent<bl_MiniMapItem>().IconColor = new Color32(86, 112, 255, 255);
-        HomeForSale = sale.AddComponent<Home>();
-        HomeForSale.Cost = 1500;
-        Box(sale, 6, true);
-        for (int i = 0; i < 4; i++)
-            HomeForSale.FamilySpawnPoints.Add(Obj("SaleSpawnPoint" + i, sale, i * 1.5f - 16, -6).transform);
-        HomeForSale.CarSpawner = Obj("SaleCarSpawner", sale, -22, -6).transform;
-        HomeForSale.ForSaleSign = Label(sale, "ForSaleSign", "For sale").gameObject;
-        Kitchen(HomeForSale, "SaleKitchen", -14, -6, 5);
+        // Homes for sale to the left of the family's: one it can pay, and one dearer than its starting money
+        HomeForSale = SaleHome("HomeForSale", -14, 1500);
+        SaleHome("BigHome", -28, 3000);
 
         // Work: the office above the home (Dad's and Mom's desks), the rec center up left (lab and court)
         var adults = new[] { Character.Type.Adult };
@@ -49,6 +41,7 @@ public static partial class Scene
         Family[1].WorkInteractable = timingDesk;
         var desk = Spot(Group(null, "School", 14, 6, 4, "School", "Attend class", "Enter", new[] { Character.Type.Kid }), "SchoolDesk", 14, 6);
         desk.task = Family[2].WorkTask = Job(desk.gameObject, "School", Task.TaskType.School, 8, 15);
+        desk.price = 600; // a class is paid
 
         // Baby care: the crib holds the baby where it spawns; picked up, it is carried to the door at (2.5, -8.5),
         // where the daycare next door takes it; picked up there, back to the door, and the crib takes it again.
@@ -107,6 +100,22 @@ public static partial class Scene
         spot.miniGame = game;
         group.NearInteractables.Add(spot);
         return spot;
+    }
+
+    // A home for sale: its trigger, spawn points, car spawner, sign and kitchen
+    static Home SaleHome(string name, float x, int cost)
+    {
+        var sale = Obj(name, null, x, -6);
+        sale.AddComponent<bl_MiniMapItem>().IconColor = new Color32(86, 112, 255, 255);
+        var home = sale.AddComponent<Home>();
+        home.Cost = cost;
+        Box(sale, 6, true);
+        for (int i = 0; i < 4; i++)
+            home.FamilySpawnPoints.Add(Obj(name + "SpawnPoint" + i, sale, x + i * 1.5f - 2, -6).transform);
+        home.CarSpawner = Obj(name + "CarSpawner", sale, x - 8, -6).transform;
+        home.ForSaleSign = Label(sale, name + "Sign", "For sale").gameObject;
+        Kitchen(home, name + "Kitchen", x, -6, 5);
+        return home;
     }
 
     // A home's kitchen: sold with the home, eats from its fridge

@@ -44,6 +44,7 @@ public static partial class Scene
         }
         s.qualityDropDown = Obj("QualityDropdown", Game.SettingsMenu).AddComponent<Dropdown>();
         s.qualityDropDown.options = new List<string> { "Low", "Medium", "High" };
+        s.qualityDropDown.value = QualitySettings.GetQualityLevel(); // the level in force
         for (int i = 0; i < 3; i++)
         {
             int q = i;

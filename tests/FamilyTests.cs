@@ -90,7 +90,7 @@ public class FamilyTests
         Assert.Contains("IndicatorKey: Enter", s);
         s = p.Do("press Action", "wait 3");
         Assert.Equal(Dad, Car.Driver);
-        Assert.Contains("body Dad at (8.0, -6.0) (held)", s);
+        Assert.Contains("body Dad at (8.0, -5.5) (held)", s);
         Assert.Contains("Designated space driver Completed!", s);
         p.Do("axis Horizontal 1", "wait 2", "axis Horizontal 0");
         Assert.True(Car.transform.position.x > 16, "the car drives");
