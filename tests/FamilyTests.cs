@@ -187,6 +187,11 @@ public class FamilyTests
         Assert.Contains("HealthMiniBar 0.60", s);
         Assert.Contains("FamilyBar 1.00", s);
         Assert.DoesNotContain("StatusPanel", Line(p.Do("click StatusButton"), "shown"));
+
+        // Hunger grows every game minute, and the mini bars follow it, the baby's too
+        s = p.Do("wait 60");
+        Assert.Contains("\n  HungerMiniBar 0.03", s);
+        Assert.Contains("BabyHungerMiniBar 0.03", s);
     }
 
     [Fact]

@@ -192,6 +192,26 @@ public class LifeTests
     }
 
     [Fact]
+    public void APaidPlaceTakesItsPriceOrSaysThereIsNotEnoughMoney()
+    {
+        var p = new Play();
+        var kid = Scene.Family[2];
+        p.Do("press F3");
+        Assert.Contains("IndicatorPrice: $600", p.Do(Fly(1, 1, 2.2)));
+        int money = MoneyManager.instance.Money;
+        Assert.Contains("Money: $" + (money - 600), p.Do("press Action", "wait 2"));
+        Assert.True(kid.Interacting);
+
+        MoneyManager.instance.Money = 100;
+        p.Do("press Action", "wait 1");
+        Assert.False(kid.Interacting);
+        string s = p.Do("press Action", "wait 1");
+        Assert.Contains("MessageText: We don't have enough money.", s);
+        Assert.False(kid.Interacting);
+        Assert.Equal(100, MoneyManager.instance.Money);
+    }
+
+    [Fact]
     public void TheFridgeRunsOut()
     {
         var p = new Play();
