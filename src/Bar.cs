@@ -18,14 +18,6 @@ public class Bar : MonoBehaviour
         {
             fill = value / max;
         }
-        if (fill < 0)
-        {
-            fill = 0;
-        }
-        if (fill > 1)
-        {
-            fill = 1;
-        }
-        Fill.transform.localScale = new Vector3(fill, 1, 1);
+        Fill.transform.localScale = new Vector3(Mathf.Clamp(fill, 0, 1), 1, 1);
     }
 }
