@@ -70,6 +70,12 @@ public class AchievementsDatabase : MonoBehaviour
         Load();
         AchievementsComplete = RuntimeManager.CreateInstance("event:/Stingers/GoalReached");
     }
+
+    //Sound instances are freed with their object
+    void OnDestroy()
+    {
+        AchievementsComplete.release();
+    }
     public void Save()
     {
         BinaryFormatter bf = new BinaryFormatter();
@@ -87,9 +93,11 @@ public class AchievementsDatabase : MonoBehaviour
         if (File.Exists(Application.persistentDataPath + "/Achievements.dat"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/Achievements.dat", FileMode.Open);
-            SavedAchievements data = (SavedAchievements)bf.Deserialize(file);
-            file.Close();
+            SavedAchievements data;
+            using (FileStream file = File.Open(Application.persistentDataPath + "/Achievements.dat", FileMode.Open))//closed even when the file can't be read
+            {
+                data = (SavedAchievements)bf.Deserialize(file);
+            }
 
             AchievementInventory = data.savedAchievements;
             CompletedAchievements();

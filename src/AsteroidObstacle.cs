@@ -22,7 +22,7 @@ public class AsteroidObstacle : MonoBehaviour
         {
             transform.localScale = new Vector3(Random.Range(minSize, maxSize), Random.Range(minSize, maxSize), Random.Range(minSize, maxSize));
         }
-        rig.mass = map(transform.localScale.magnitude, minSize, maxSize, minMass, maxMass);
+        rig.mass = map(transform.localScale.magnitude / Vector3.one.magnitude, minSize, maxSize, minMass, maxMass);
         transform.rotation = Quaternion.Euler(Random.Range(0, 360), Random.Range(0, 360), Random.Range(0, 360));
         rig.ResetInertiaTensor();
     }

@@ -147,6 +147,7 @@ public class BabyArea : MonoBehaviour
         }
         baby.inGarden = false;
         baby.rig.isKinematic = false;
+        atractCounter = 0;
         Interacting = false;
         LeaveBabyCooldown = true;
         CancelInvoke("Cooldown");

@@ -13,6 +13,13 @@ public class BasketballNet : MonoBehaviour
         BasketFail = RuntimeManager.CreateInstance("event:/UI/MiniGames/BasketLaunchFail");
         BasketFail.setParameterByName("Action", 1);
     }
+
+    //Sound instances are freed with their object
+    void OnDestroy()
+    {
+        BasketSucces.release();
+        BasketFail.release();
+    }
     void OnTriggerEnter(Collider other)
     {
         if (other.CompareTag("Ball"))

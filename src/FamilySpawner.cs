@@ -140,7 +140,6 @@ public class FamilySpawner : MonoBehaviour
                 if (e != c)
                 {
                     e.Focused = false;
-                    break;
                 }
             }
         }

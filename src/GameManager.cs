@@ -255,6 +255,18 @@ public class GameManager : MonoBehaviour {
         LS.SetActive(true);
         LevelLoader.instance.PressToPlay();
     }
+
+    //Sound instances are freed with their object
+    void OnDestroy() {
+        Music.release();
+        ButtonHover.release();
+        PortalSFX.release();
+        CharSwap.release();
+        OptionsSFX.release();
+        EndGameStatsUI.release();
+        GoalsUISFX.release();
+        OpenCloseMap.release();
+    }
     
     
 
@@ -598,7 +610,7 @@ public class GameManager : MonoBehaviour {
             {
                 target = objetivo;
                 targetChar = objetivo.GetComponent<Character>();
-                if (targetChar.inStation == false)
+                if (targetChar != null && targetChar.inStation == false)
                 {
                     ChangeMusicStation(2);
                 }
@@ -1333,6 +1345,7 @@ public class GameManager : MonoBehaviour {
             if (school == true) { NoBody = false; }
         }
         if (NoBody == true) { missedSchoolDays++; }
+        AllSchools.Clear();
         if (missedSchoolDays >= 20) { AchievementsDatabase.instance.CompleteAchievement(AchievementsDatabase.instance.AchievementsData[16]); }
     }
 }

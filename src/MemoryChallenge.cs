@@ -38,6 +38,13 @@ public class MemoryChallenge : MonoBehaviour
         ButtonHover = FMODUnity.RuntimeManager.CreateInstance("event:/UI/Game/OptionsButtonHover");
     }
 
+    //Sound instances are freed with their object
+    void OnDestroy()
+    {
+        ButtonSfx.release();
+        ButtonHover.release();
+    }
+
     public FMOD.Studio.EventInstance ButtonSfx;
     public FMOD.Studio.EventInstance ButtonHover;
     private bool showing;
@@ -292,7 +299,10 @@ public class MemoryChallenge : MonoBehaviour
     {
         text.text = str;
         yield return new WaitForSeconds(1.5f);
-        text.text = "";
+        if (text.text == str)
+        {
+            text.text = "";
+        }
     }
 
     void TimeOff()

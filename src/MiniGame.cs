@@ -32,6 +32,14 @@ public class MiniGame : MonoBehaviour {
         randomElements = GetComponentInChildren<RandomElements>();
     }
 
+    //Sound instances are freed with their object
+    void OnDestroy()
+    {
+        SuccesSfx.release();
+        FailSfx.release();
+        DeviceSfx.release();
+    }
+
     public void Mostrar()
     {
         StartCoroutine("M");

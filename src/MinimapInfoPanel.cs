@@ -76,10 +76,10 @@ public class MinimapInfoPanel : MonoBehaviour
         Item7Img.sprite = Resources.Load<Sprite>("Icons/ObjIcons/car");
 
         Item8Img.sprite = Resources.Load<Sprite>("Icons/ObjIcons/cafe");
-        Item8Img.color = new Color(183, 0, 255);
+        Item8Img.color = new Color32(183, 0, 255, 255);
 
         Item9Img.sprite = Resources.Load<Sprite>("Icons/ObjIcons/gym");
-        Item9Img.color = new Color(93, 255, 189);
+        Item9Img.color = new Color32(93, 255, 189, 255);
 
         Item10Img.sprite = Resources.Load<Sprite>("Icons/ObjIcons/cart");
         Item10Img.color = Color.cyan;
@@ -95,7 +95,7 @@ public class MinimapInfoPanel : MonoBehaviour
         Item13Img.color = Color.yellow;
 
         Item14Img.sprite = Resources.Load<Sprite>("Icons/ObjIcons/pharmacy");
-        Item14Img.color = new Color(135, 255, 255);
+        Item14Img.color = new Color32(135, 255, 255, 255);
 
     }
 }

@@ -73,6 +73,13 @@ public class Propeller : MonoBehaviour
         }
     }
 
+    //Sound instances are freed with their object
+    void OnDestroy()
+    {
+        Burst.release();
+        Boost.release();
+    }
+
     void LateStart()
     {
         rig.constraints = RigidbodyConstraints.FreezePositionZ;
@@ -102,7 +109,10 @@ public class Propeller : MonoBehaviour
                     burstLights = light;
                 }
             }
-            burstLights = GetComponentInChildren<BurstLights>();
+            if (burstLights == null)
+            {
+                burstLights = GetComponentInChildren<BurstLights>();
+            }
         }
     }
 
@@ -198,7 +208,7 @@ public class Propeller : MonoBehaviour
         }
 
         //Keyboard Input
-        if (Mathf.Abs(Input.GetAxis("Horizontal")) > 0 || Mathf.Abs(Input.GetAxis("Vertical")) > 0 && MouseMoving == false)
+        if ((Mathf.Abs(Input.GetAxis("Horizontal")) > 0 || Mathf.Abs(Input.GetAxis("Vertical")) > 0) && MouseMoving == false)
         {   
             if (GameManager.instance.InputsON && rig.isKinematic == false)
             {

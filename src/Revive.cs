@@ -72,6 +72,10 @@ public class Revive : MonoBehaviour
 
         if (other.CompareTag("Player"))
         {
+            if (other.GetComponent<Stats>() == OtherPlayer)
+            {
+                OtherPlayer = null;
+            }
             if (enabled)
             {
                 enabled = false;//It unlocks it

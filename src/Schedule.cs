@@ -46,6 +46,12 @@ public class Schedule : MonoBehaviour
         ScheduleSFX = FMODUnity.RuntimeManager.CreateInstance("event:/UI/Game/Schedule");
     }
 
+    //Sound instances are freed with their object
+    void OnDestroy()
+    {
+        ScheduleSFX.release();
+    }
+
     IEnumerator LoadTask()
     {
         ClearSpawnedObjs();
@@ -204,6 +210,7 @@ public class Schedule : MonoBehaviour
         if(day != time.days)
         {
             ChangeIndicatorPosition();
+            StopCoroutine("LoadTask");
             StartCoroutine("LoadTask");
         }
 
@@ -247,6 +254,7 @@ public class Schedule : MonoBehaviour
                 panel.SetActive(true);
                 Showing = true;
                 ChangeIndicatorPosition();
+                StopCoroutine("LoadTask");
                 StartCoroutine("LoadTask");
 
                 //Sonido
@@ -266,6 +274,7 @@ public class Schedule : MonoBehaviour
                 panel.SetActive(true);
                 Showing = true;
                 ChangeIndicatorPosition();
+                StopCoroutine("LoadTask");
                 StartCoroutine("LoadTask");
 
                 //Sonido
@@ -302,6 +311,7 @@ public class Schedule : MonoBehaviour
 
     public void UpdateBars()
     {
+        StopCoroutine("LoadTask");
         StartCoroutine("LoadTask");
     }
 }

@@ -50,7 +50,7 @@ public class SkillCheck : MonoBehaviour
         speed = Random.Range(minSpeed, maxSpeed);
         succesThreshold = Random.Range(3.5f, 7.5f);
         float aux = map(succesThreshold-1f, 2.5f, 7.5f,0.5f, 1.5f);
-        SuccesObj.transform.localScale = new Vector3(SuccesObj.transform.localScale.x, aux, SuccesObj.transform.localScale.x);
+        SuccesObj.transform.localScale = new Vector3(SuccesObj.transform.localScale.x, aux, SuccesObj.transform.localScale.z);
         SuccesValue = Random.Range(0, 100);
         if (SuccesValue < 10f)
         {
@@ -80,7 +80,7 @@ public class SkillCheck : MonoBehaviour
     {
         if (Playing && PlayerTurn)
         {
-            if (Input.GetButton("Click"))
+            if (Input.GetButtonDown("Click"))
             {
                 if (Mathf.Abs(pointerValue - SuccesValue) <= succesThreshold)
                 {
@@ -132,6 +132,7 @@ public class SkillCheck : MonoBehaviour
 
     public void Hide()
     {
+        CancelInvoke("ResetGame");
 
         if (Basket)
         {

@@ -127,6 +127,17 @@ public class SpaceShip : MonoBehaviour {
         CheckCarType();
     }
 
+    //Sound instances and the health bar go with the car
+    void OnDestroy() {
+        OpenDoor.release();
+        CloseDoor.release();
+        EngineSFX.release();
+        CollisionSFX.release();
+        BoostSFX.release();
+        HornSFX.release();
+        Destroy(Bar);
+    }
+
 
     public void TimeStep() {
         if (Driver != null) {
@@ -329,11 +340,11 @@ public class SpaceShip : MonoBehaviour {
             anim.gameObject.GetComponent<Collider>().enabled = false;
         }
 
-        if (Target == null) {
-            Target = GetSpawnpoint(character);
-        }
         if (character == null) {
             character = GameManager.instance.targetChar;
+        }
+        if (Target == null) {
+            Target = GetSpawnpoint(character);
         }
         float step2 = Vector3.Distance(Target.transform.position, character.transform.position);
         float ang = Quaternion.Angle(Target.transform.rotation, character.transform.rotation);
@@ -442,7 +453,9 @@ public class SpaceShip : MonoBehaviour {
             if (!cooldown) {
                 float step = Vector3.Distance(GameManager.instance.target.position, transform.position);
                 FocusedCharacter = other.gameObject.GetComponent<Character>();
-                DriverRotations = FocusedCharacter.rotations;
+                if (FocusedCharacter != null) {
+                    DriverRotations = FocusedCharacter.rotations;
+                }
                 if (FocusedInteractableInside() && FocusedCharacter != null) {
                     if (!FocusedCharacter.stats.Dead) {
                         if (!FocusedCharacter.Driving) {
@@ -845,6 +858,7 @@ public class SpaceShip : MonoBehaviour {
         } else {
             health += value;
         }
+        propeller.force = MaxForce;
         if (health > MaxHealth) {
             health = MaxHealth;
             propeller.HeavilyDamaged = false;

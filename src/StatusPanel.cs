@@ -111,7 +111,7 @@ public class StatusPanel : MonoBehaviour
         }
         
 
-        if (Showing) 
+        if (Showing && manager.targetChar != null && manager.targetChar.stats != null)
         {
             Bars[0].ChangeBar(manager.targetChar.stats.health, 100);  //Health
             Bars[1].ChangeBar(manager.targetChar.stats.hunger, 100);  //Hunger

@@ -91,6 +91,7 @@ public class TaskIndicator : MonoBehaviour
 
     public void Hide()
     {
+        CancelInvoke("Hide");
         if (showing)
         {
             GameManager.instance.ShowingTaskIndicator = false;

@@ -48,7 +48,7 @@ public class TimingCheck : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetButton("Click"))
+        if (Input.GetButtonDown("Click"))
         {
             anim.SetTrigger("Click");
             if (Objs.Count > 0)
@@ -98,7 +98,10 @@ public class TimingCheck : MonoBehaviour
         text.gameObject.SetActive(true);
         text.text = msj;
         yield return new WaitForSeconds(0.5f);
-        text.gameObject.SetActive(false);
+        if (text.text == msj)
+        {
+            text.gameObject.SetActive(false);
+        }
     }
 
     void Spawn()

@@ -25,6 +25,12 @@ public class UpgradesPanel : MonoBehaviour
         UpgradeSFX = RuntimeManager.CreateInstance("event:/UI/Game/UpgradeMenu");
     }
 
+    //Sound instances are freed with their object
+    void OnDestroy()
+    {
+        UpgradeSFX.release();
+    }
+
     public void BtnUpgrades()
     {
         if (Showing)

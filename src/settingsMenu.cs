@@ -160,6 +160,12 @@ public class settingsMenu : MonoBehaviour
         gameObject.SetActive(false);
     }
 
+    //Sound instances are freed with their object
+    void OnDestroy()
+    {
+        ButtonNormalPress.release();
+    }
+
     public void SetResolution(int resolutionIndex)
     {
         //Sound

@@ -133,6 +133,8 @@ public class FamilyTests
         Assert.Equal(Car.MaxHealth / 10, Car.health);
         Assert.Contains("The car is wrecked!", p.Do("wait 0.1"));
         Assert.Contains("CarHealth 0.10", p.Do("wait 0.1"));
+        Car.ChangeCarHealth(100);
+        Assert.Equal(Car.MaxForce, prop.force); // repaired, it has its whole force again
     }
 
     [Fact]
@@ -159,13 +161,19 @@ public class FamilyTests
     public void AFallenMemberIsRevivedAtAHealthCost()
     {
         var p = new Play();
+        Kid.transform.position = new Vector3(40, -30, 0); // Dad alone by her side
         Mom.stats.ChangeHealth(-100);
         string s = p.Do("wait 1");
         Assert.True(Mom.stats.Dead);
         Assert.DoesNotContain(Mom.gameObject, Scene.Game.Players);
         Assert.Contains("IndicatorTitle: Revive", s);
         Assert.Contains("IndicatorPrice: -50 health", s);
-        p.Do("press Action", "wait 0.5");
+        // Once Dad has flown away, Action revives nobody; back by her side, it does
+        p.Do("axis Vertical 1", "wait 0.6", "axis Vertical 0", "wait 1", "press Action", "wait 0.5");
+        Assert.True(Mom.stats.Dead);
+        Dad.rig.velocity = Vector3.zero;
+        Dad.transform.position = new Vector3(-2, -6, 0);
+        p.Do("wait 1", "press Action", "wait 0.5");
         Assert.False(Mom.stats.Dead);
         Assert.Contains(Mom.gameObject, Scene.Game.Players);
         Assert.Equal(50, Dad.stats.health);

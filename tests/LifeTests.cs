@@ -212,6 +212,27 @@ public class LifeTests
     }
 
     [Fact]
+    public void ASchoolDayIsMissedWhenNoKidAttendsThatDay()
+    {
+        var p = new Play();
+        var clock = TimeManager.instance;
+        p.Do("press F3");
+        p.Do(Fly(1, 1, 2.2));
+        p.Do("press Action", "wait 2");
+        clock.hours = 14; clock.mins = 59;
+        p.Do("wait 2.5");   // class ends at 15:00 with the kid there, and lets it go
+        Assert.False(Scene.Family[2].Interacting);
+        Assert.Equal(0, Scene.Game.missedSchoolDays);
+
+        // The next day's class starts at 8:00 and ends at 15:00 with nobody there
+        clock.hours = 7; clock.mins = 59;
+        p.Do("wait 1.5");
+        clock.hours = 14; clock.mins = 59;
+        p.Do("wait 2.5");
+        Assert.Equal(1, Scene.Game.missedSchoolDays);
+    }
+
+    [Fact]
     public void TheFridgeRunsOut()
     {
         var p = new Play();
@@ -258,6 +279,12 @@ public class LifeTests
         Until(p, () => nearest() < timing.SuccesThreshold);
         Assert.Contains("TimingText: +3 Work experience", p.Do("press Click"));
         Assert.Equal(3, Scene.Family[1].stats.WorkExperience);
+
+        // Holding the button fails one mark, not every mark on the way
+        Until(p, () => timing.Objs.Count >= 2 && timing.Objs.All(o => o.transform.position.x < timing.SuccesPoint.position.x - 30));
+        var marks = timing.Objs.ToList();
+        p.Do("hold Click", "wait 0.1", "release Click");
+        Assert.Equal(marks.Count - 1, marks.Count(o => timing.Objs.Contains(o)));
     }
 
     [Fact]

@@ -28,6 +28,7 @@ public class WorldTests
         Assert.All(rocks, t => Assert.InRange(t.localScale.x, 1f, 4f));
         Assert.True(rocks[0].localScale.x < rocks[4].localScale.x);
         Assert.True(rocks[0].GetComponent<Rigidbody>().mass < rocks[4].GetComponent<Rigidbody>().mass); // the bigger, the heavier
+        Assert.All(rocks, t => Assert.Equal(50 + (t.localScale.x - 1) * 350 / 3, t.GetComponent<Rigidbody>().mass, 1)); // sizes 1..4 weigh 50..400
     }
 
     [Fact]

@@ -30,6 +30,7 @@ namespace FMOD.Studio
         RESULT Do(System.Action<State> a) { if (s == null) return RESULT.ERR_INVALID_HANDLE; a(s); return RESULT.OK; }
         public RESULT start() => Do(x => x.Playback = PLAYBACK_STATE.PLAYING);
         public RESULT stop(STOP_MODE mode) => Do(x => x.Playback = PLAYBACK_STATE.STOPPED);
+        public RESULT release() => Do(x => All.Remove(x)); // the instance is no longer among the live ones
         public RESULT setParameterByName(string name, float value, bool ignoreseekspeed = false) => Do(x => x.Parameters[name] = value);
         public RESULT set3DAttributes(ATTRIBUTES_3D attributes) => Do(x => { }); // no listener: the position is not kept
         public RESULT getPlaybackState(out PLAYBACK_STATE state)

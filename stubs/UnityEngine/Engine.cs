@@ -133,12 +133,17 @@ namespace UnityEngine
                 foreach (GameObject s in g.Subtree(false).ToArray()) Activate(s, false);
                 g.transform.p?.kids.Remove(g.transform);
                 GameObject[] all = g.Subtree().ToArray();
+                foreach (GameObject s in all) foreach (Component c in s.comps) if (c is MonoBehaviour b && b.awoken) Call(b, "OnDestroy");
                 foreach (GameObject s in all) { objs.Remove(s); foreach (Component c in s.comps) comps.Remove(c); }
                 foreach (GameObject s in all) { s.destroyed = true; foreach (Component c in s.comps) c.destroyed = true; }
             }
             else if (o is Component c)
             {
-                if (c is MonoBehaviour b && b.awoken && b.enabled && c.gameObject.activeInHierarchy) Call(b, "OnDisable");
+                if (c is MonoBehaviour b && b.awoken)
+                {
+                    if (b.enabled && c.gameObject.activeInHierarchy) Call(b, "OnDisable");
+                    Call(b, "OnDestroy");
+                }
                 c.gameObject.comps.Remove(c);
                 comps.Remove(c);
                 c.destroyed = true;
