@@ -210,8 +210,7 @@ public class Schedule : MonoBehaviour
         if(day != time.days)
         {
             ChangeIndicatorPosition();
-            StopCoroutine("LoadTask");
-            StartCoroutine("LoadTask");
+            UpdateBars();
         }
 
         if (Showing)
@@ -254,8 +253,7 @@ public class Schedule : MonoBehaviour
                 panel.SetActive(true);
                 Showing = true;
                 ChangeIndicatorPosition();
-                StopCoroutine("LoadTask");
-                StartCoroutine("LoadTask");
+                UpdateBars();
 
                 //Sonido
                 SoundManager.instance.ChangeParameter(ScheduleSFX, "Action", 0);
@@ -274,8 +272,7 @@ public class Schedule : MonoBehaviour
                 panel.SetActive(true);
                 Showing = true;
                 ChangeIndicatorPosition();
-                StopCoroutine("LoadTask");
-                StartCoroutine("LoadTask");
+                UpdateBars();
 
                 //Sonido
                 SoundManager.instance.ChangeParameter(ScheduleSFX, "Action", 0);
