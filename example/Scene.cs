@@ -1,6 +1,6 @@
 // The scene Unity would load: there is no scene file, so it is made here in code, with each component's
 // inspector fields set as the scene would set them and prefabs as inactive templates.
-// One object of each kind that a job needs; nothing for show.
+// One object of each kind that the scripts use; nothing for show.
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

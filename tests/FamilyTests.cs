@@ -1,4 +1,4 @@
-// The family's play (jobs 1-6, 11, 12, 19, 20) through the example, and the rules they rest on.
+// The family's play through the example, and the rules they rest on.
 using UnityEngine;
 using Xunit;
 

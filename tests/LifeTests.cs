@@ -1,4 +1,4 @@
-// Jobs 7-10, 13 and 14 through the example (homes, places, work minigames, baby care, schedule, task indicator),
+// Homes, places, work minigames, baby care, schedule and task indicator through the example,
 // then the rules they rest on.
 using System;
 using System.Linq;
@@ -26,7 +26,7 @@ public class LifeTests
     }
 
     [Fact]
-    public void Job7_TheFamilyMovesToTheHomeForSale()
+    public void TheFamilyMovesToTheHomeForSale()
     {
         var p = new Play();
         Assert.True(Scene.OwnedHome.FamilyInside);
@@ -55,7 +55,7 @@ public class LifeTests
     }
 
     [Fact]
-    public void Job8_TheKitchenSeatsAMemberWhoEatsFromTheFridge()
+    public void TheKitchenSeatsAMemberWhoEatsFromTheFridge()
     {
         var p = new Play();
         var fridge = Scene.OwnedHome.fridge;
@@ -76,7 +76,7 @@ public class LifeTests
     }
 
     [Fact]
-    public void Job9_TheWorkMinigameShowsWhileTheWorkerIsInFocus()
+    public void TheWorkMinigameShowsWhileTheWorkerIsInFocus()
     {
         var p = new Play();
         string s = p.Do(Fly(0, 1, 1.35));
@@ -104,7 +104,7 @@ public class LifeTests
     }
 
     [Fact]
-    public void Job10_TheBabyLeftAtTheDaycareIsPickedUp()
+    public void TheBabyLeftAtTheDaycareIsPickedUp()
     {
         var p = new Play();
         var baby = Scene.Baby.GetComponent<Baby>();
@@ -128,7 +128,7 @@ public class LifeTests
     }
 
     [Fact]
-    public void Job13_TheScheduleDrawsALinePerMember()
+    public void TheScheduleDrawsALinePerMember()
     {
         var p = new Play();
         Assert.Contains("StatusPanel", p.Do("click StatusButton"));
@@ -153,7 +153,7 @@ public class LifeTests
     }
 
     [Fact]
-    public void Job14_TheTaskIndicatorShowsTheTaskOfTheMemberInFocus()
+    public void TheTaskIndicatorShowsTheTaskOfTheMemberInFocus()
     {
         var p = new Play();
         p.Do("wait 6");

@@ -1,4 +1,4 @@
-// Jobs 15-18: upgrades and tooltips, achievements, pause menu, settings; then the rules they rest on.
+// Upgrades and tooltips, achievements, pause menu, settings; then the rules they rest on.
 using System.IO;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
@@ -10,7 +10,7 @@ public class MenuTests
     static string SaveFile => Application.persistentDataPath + "/Achievements.dat";
 
     [Fact]
-    public void Job15_UpgradesPanelShowsOwnedAndTooltipsAndAnOwnedUpgradeChangesItsRule()
+    public void UpgradesPanelShowsOwnedAndTooltipsAndAnOwnedUpgradeChangesItsRule()
     {
         float Flight(bool turbo)
         {
@@ -36,7 +36,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job17_MenuOpensOptionsVerticalMovesTheSelectionActionPressesIt()
+    public void MenuOpensOptionsVerticalMovesTheSelectionActionPressesIt()
     {
         var p = new Play();
         p.Do("axis Horizontal 1", "wait 1.5", "axis Horizontal 0", "wait 0.5");
@@ -63,7 +63,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job18_SettingsSetResolutionQualityFullScreenAndVolume()
+    public void SettingsSetResolutionQualityFullScreenAndVolume()
     {
         var p = new Play();
         p.Do("press Menu", "click SettingsButton");

@@ -1,4 +1,4 @@
-// Jobs 21-24 (world, traffic and hazards, minimap, small effects) through the example, then the rules they rest on.
+// The world, traffic and hazards, minimap and small effects through the example, then the rules they rest on.
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -11,7 +11,7 @@ public class WorldTests
     static void Put(Component c, float x, float y) => c.transform.position = new Vector3(x, y, 0);
 
     [Fact]
-    public void Job21_TheFamilyStartsAtHomeOrARandomFamilyIsSpawnedInARandomWorld()
+    public void TheFamilyStartsAtHomeOrARandomFamilyIsSpawnedInARandomWorld()
     {
         string screen = new Play().Do();
         Assert.Contains("body Dad at (-2.0, -6.0)", screen);    // the owned home's spawn points
@@ -32,7 +32,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job22_TheNebulaAndTheTrafficCarHurtAndRepelTheMemberTheyHit()
+    public void TheNebulaAndTheTrafficCarHurtAndRepelTheMemberTheyHit()
     {
         var p = new Play();
         string screen = p.Do("axis Vertical -1", "wait 1.5", "axis Vertical 0", "wait 1");
@@ -48,7 +48,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job19_TheBusStopNpcSaysOneOfItsLinesOnlyToTheMemberInFocusNearby()
+    public void TheBusStopNpcSaysOneOfItsLinesOnlyToTheMemberInFocusNearby()
     {
         var p = new Play();
         var lines = TextDatabase.instance.NpcBusStopMessages.Select(m => "MessageText: " + m.Texto).ToList();
@@ -59,7 +59,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job23_TheLegendListsItsEntriesTheMapSwitchesSizeAndIconsFollowTheFocus()
+    public void TheLegendListsItsEntriesTheMapSwitchesSizeAndIconsFollowTheFocus()
     {
         var p = new Play();
         string screen = p.Do();
@@ -83,7 +83,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job24_ThePopUpGrowsTheHintGoesAwayAndTheListenerFollowsTheCamera()
+    public void ThePopUpGrowsTheHintGoesAwayAndTheListenerFollowsTheCamera()
     {
         var p = new Play(start: false);
         var hint = Host.Find("HintPopUp").transform;
