@@ -11,16 +11,15 @@ using UnityEngine.UI;
 public class GameManager : MonoBehaviour {
 
     //Variables 
-    //OK
     public static GameManager instance;
 
-    //Numbers - OK
+    //Numbers
     [HideInInspector] public bool InputsON;
     [HideInInspector] public List<Message> MessageList = new List<Message>();
     public float Family = 100f;
     public float MaxFamily = 100f;
 
-    //Others - OK
+    //Others
     private CameraFollow camara;
     [HideInInspector] public Baby baby;
     [HideInInspector] public Transform target;
