@@ -38,17 +38,16 @@ public static partial class Scene
             world.cantidad = 5;
             world.Prefabs = new[] { asteroid };
         }
-        var family = Spawner;
-        family.SpawnPoints = OwnedHome.FamilySpawnPoints.ToArray();
-        family.AdultPrefabs = new[] { Template("Father", Character.Type.Adult, false), Template("Mother", Character.Type.Adult, true) };
-        family.KidPrefabs = new[] { Template("Son", Character.Type.Kid, false), Template("Daughter", Character.Type.Kid, false) };
+        Spawner.SpawnPoints = OwnedHome.FamilySpawnPoints.ToArray();
+        Spawner.AdultPrefabs = new[] { Template("Father", Character.Type.Adult, false), Template("Mother", Character.Type.Adult, true) };
+        Spawner.KidPrefabs = new[] { Template("Son", Character.Type.Kid, false), Template("Daughter", Character.Type.Kid, false) };
         var baby = Prefab("Baby");
         baby.tag = "Baby";
         baby.AddComponent<Baby>();
         baby.AddComponent<Stats>();
         Body(baby, 1);
         Box(baby, 0.5f);
-        family.BabyPrefabs = new[] { baby };
+        Spawner.BabyPrefabs = new[] { baby };
 
         // A bus stop NPC by the home
         var npc = Obj("BusStopNpc", null, -8, -6, "NPC");

@@ -112,8 +112,8 @@ public class LifeTests
         Assert.Contains(BabyAt(Crib), p.Do());
 
         // Picked up from the crib, it is carried to the door, where the daycare takes it
-        string s = p.Do(Fly(1, 0, 0.45));
-        s = p.Do("wait 6");
+        p.Do(Fly(1, 0, 0.45));
+        string s = p.Do("wait 6");
         Assert.Contains(BabyAt(Daycare), s);
         Assert.True(baby.inGarden);
         Assert.False(Scene.OwnedHome.BabyInside);
