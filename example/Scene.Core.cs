@@ -98,7 +98,7 @@ public static partial class Scene
         status.Panel = Obj("StatusPanel", status.gameObject);
         string[] bars = { "Health", "Hunger", "Work", "Family", null, "Happiness" };
         string[] miniBars = { "Health", "Work", "Hunger", "Family", "BabyHunger", "Happiness" };
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < bars.Length; i++)
         {
             status.Bars.Add(bars[i] == null ? null : Bar(status.Panel, bars[i] + "Bar"));
             status.MiniBars.Add(Bar(status.gameObject, miniBars[i] + "MiniBar"));
@@ -209,7 +209,7 @@ public static partial class Scene
     static void BuildFamily(bool random)
     {
         string[] names = { "Dad", "Mom", "Kid" };
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < names.Length; i++)
         {
             var pj = Obj(names[i], null, i * 1.5f, -6);
             var c = Member(pj, i < 2 ? Character.Type.Adult : Character.Type.Kid, i == 1);

@@ -45,7 +45,7 @@ public static partial class Scene
         s.qualityDropDown = Obj("QualityDropdown", Game.SettingsMenu).AddComponent<Dropdown>();
         s.qualityDropDown.options = new List<string> { "Low", "Medium", "High" };
         s.qualityDropDown.value = QualitySettings.GetQualityLevel(); // the level in force
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < s.qualityDropDown.options.Count; i++)
         {
             int q = i;
             Choice(s.qualityDropDown.gameObject, "Quality" + q, null, () => s.setQuality(q));
@@ -70,7 +70,7 @@ public static partial class Scene
     static Image[] UpgradeImages(Upgrade.Type type)
     {
         var images = new Image[4];
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < images.Length; i++)
         {
             images[i] = Picture(Game.Upgrades, type + "Upgrade" + (i + 1));
             var info = images[i].gameObject.AddComponent<PointerInfo>();

@@ -121,7 +121,7 @@ public class FamilyTests
         EnterCar(p);
         string s = p.Do("axis Horizontal -1", "axis Vertical 0.55", "wait 4"); // into the station at (-25, 12)
         Assert.Contains("CarHealth 0.8", s);
-        Car.health = 100;
+        Car.health = Car.MaxHealth;
         var prop = Car.GetComponent<Propeller>();
         Car.ChangeCarHealth(-55);
         Assert.Equal(Car.MaxForce / 1.25f, prop.force);

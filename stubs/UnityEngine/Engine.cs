@@ -12,7 +12,7 @@ namespace UnityEngine
     public static class Engine
     {
         public const float FrameTime = 0.02f;
-        const float Fixed = 0.02f;
+        internal const float Fixed = 0.02f;
         internal static readonly List<GameObject> objs = new List<GameObject>();
         internal static readonly List<Component> comps = new List<Component>();
         internal static readonly List<Inv> invokes = new List<Inv>();
@@ -309,7 +309,7 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float deltaTime { get; internal set; } = Engine.FrameTime;
-        public static float fixedDeltaTime => 0.02f;
+        public static float fixedDeltaTime => Engine.Fixed;
     }
 
     public enum KeyCode { Return, LeftControl, F1, F2, F3 }
