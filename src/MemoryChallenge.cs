@@ -184,15 +184,15 @@ public class MemoryChallenge : MonoBehaviour
 
     public void CheckResult()
     {
-        int sa = 0;
+        int correct = 0;
         for (int i = 0; i < SelectedBtns.Count; i++)
         {
             if (SelectedBtns[i].ID == NeededBtns[i].ID)
             {
-                sa++;
+                correct++;
             }
         }
-        if (sa >= NeededBtns.Count)
+        if (correct >= NeededBtns.Count)
         {
             Success();
         }

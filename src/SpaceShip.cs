@@ -346,13 +346,13 @@ public class SpaceShip : MonoBehaviour {
         if (Target == null) {
             Target = GetSpawnpoint(character);
         }
-        float step2 = Vector3.Distance(Target.transform.position, character.transform.position);
+        float distance = Vector3.Distance(Target.transform.position, character.transform.position);
         float ang = Quaternion.Angle(Target.transform.rotation, character.transform.rotation);
 
 
         if (atractCounter < 120) {
             atractCounter++;
-            if (step2 > 0.2 || ang > 5) {
+            if (distance > 0.2 || ang > 5) {
 
                 character.rig.isKinematic = true;
                 character.transform.position = Vector3.Lerp(character.transform.position, Target.transform.position, 0.03f);
@@ -451,7 +451,7 @@ public class SpaceShip : MonoBehaviour {
     public void OnTriggerStay(Collider other) {
         if (other.CompareTag("Player")) {
             if (!cooldown) {
-                float step = Vector3.Distance(GameManager.instance.target.position, transform.position);
+                float distance = Vector3.Distance(GameManager.instance.target.position, transform.position);
                 FocusedCharacter = other.gameObject.GetComponent<Character>();
                 if (FocusedCharacter != null) {
                     DriverRotations = FocusedCharacter.rotations;
@@ -459,7 +459,7 @@ public class SpaceShip : MonoBehaviour {
                 if (FocusedInteractableInside() && FocusedCharacter != null) {
                     if (!FocusedCharacter.stats.Dead) {
                         if (!FocusedCharacter.Driving) {
-                            if (step < 2) {
+                            if (distance < 2) {
                                 FocusedCharacter.NearUsableObj = this.gameObject;
                                 if (Driver != null) {
                                     if (!Driver.Focused) {
